@@ -64,7 +64,7 @@ public class BarraTitulo : MonoBehaviour
                 NGUITools.SetActive(barra, false);
                 // With no saved language yet this is the first launch, so the splash art stays
                 // behind the language picker.
-                if (!PlayerPrefs.HasKey("Language"))
+                if (!PlayerPrefs.HasKey("Idioma"))
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
                     NGUITools.SetActive(background.gameObject, false);

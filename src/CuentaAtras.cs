@@ -12,7 +12,7 @@ public class CuentaAtras : MonoBehaviour {
 	}
 
 	void Update(){
-		if(AppScript.tipoPartida == TipoPartida.Local || (AppScript.partida.JugadorActual != null && AppScript.partida.JugadorActual.Tipo != TipoJugador.Humano)){
+		if(AppScript.tipoPartida == TipoPartida.Normal || (AppScript.partida.JugadorActual != null && AppScript.partida.JugadorActual.Tipo != TipoPlayer.Human)){
 			this.Disable ();
 		}
 	}
@@ -38,7 +38,7 @@ public class CuentaAtras : MonoBehaviour {
 				Utilidades.SacarPuntuacion(segundosLabel.ToString(), ColorJuego.Rojo);
 			}
 			if(segundosLabel <= 0){
-				if((AppScript.gameMode == GameMode.Single ||AppScript.gameMode == GameMode.Double || AppScript.gameMode == GameMode.TeamDouble) && !AppScript.isRolling){
+				if((AppScript.gameMode == GameState.TirarDados) && !AppScript.isRolling){
 					if(AppScript.touchstate == TouchState.Move){
 						AppScript.touchstate = TouchState.Idle;
 					    AppScript.DeleteMark(1);

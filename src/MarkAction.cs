@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Fades the sprite's alpha up and down between 0 and 1 while play is set, changing it by segundos
 /// each frame regardless of frame time.

@@ -207,7 +207,7 @@ public class MenuGame : MonoBehaviour {
             NGUITools.SetActive(panelGame, false);
             NGUITools.SetActive(panelColors, true);
             // The classic board has four colours, so purple and orange are hidden.
-            if (AppScript.partida.tipoTablero == TipoTablero.Clasico)
+            if (AppScript.partida.tipoTablero == TipoTablero.sencillo)
             {
                 NGUITools.SetActive(tileMorado, false);
                 NGUITools.SetActive(tileNaranja, false);

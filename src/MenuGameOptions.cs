@@ -174,7 +174,7 @@ public class MenuGameOptions : MonoBehaviour {
         AppScript.partida.tipoTablero = AppScript.partida.opciones.tipoTablero;
         // A four-player board disables player slots 4 and 5, so Players must hold at least six
         // entries.
-        if (AppScript.partida.tipoTablero == TipoTablero.Tablero4)
+        if (AppScript.partida.tipoTablero == TipoTablero.sencillo)
         {
             AppScript.partida.Tab = AppScript.tableroP4;
             AppScript.partida.Players[4].Tipo = TipoPlayer.No;

@@ -122,8 +122,8 @@ public class MenuMain : MonoBehaviour {
         {
             NGUITools.SetActive(tileContinuar, true);
             txtTablero.text = AppScript.partida.PlayersJuego.Count.ToString() + " " + Localization.Get("Jugadores");
-            // Any value other than Dados1 is shown as two dice.
-            int numDados = (AppScript.partida.opciones.numDados == NumDados.Dados1) ? 1 : 2;
+            // Any value other than uno is shown as two dice.
+            int numDados = (AppScript.partida.opciones.numDados == NumDados.uno) ? 1 : 2;
             txtDados.text = numDados.ToString() + " " + Localization.Get("Dados");
             txtDificultad.text = Localization.Get("Dificultad" + (int)AppScript.partida.opciones.dificultad);
             txtProgreso.text = AppScript.partida.FirstHumanPlayer().StatPartida.Progreso.ToString("##0.00") + "%";

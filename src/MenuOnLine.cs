@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Parchis.Common;
 using Parchis.Engine;
-using ArabicSupport;
 
 /// <summary>
 /// Online home screen: shows the player's stored stats, connects to the region server on first

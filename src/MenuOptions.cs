@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using ArabicSupport;
 using InitTypes = System.Collections.Generic.Dictionary<string,int>;
 using System;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using InitTypes = System.Collections.Generic.Dictionary<string,int>;
-using ArabicSupport;
 
 /// <summary>
 /// In-game pause screen: music controls, help, restart and leave, with a confirmation message

@@ -149,6 +149,24 @@ public class MenuPlayers : MonoBehaviour {
 			case "btnTipoPlayer6":
 				CambiarTipoPlayer(5);
 				break;
+			case "btnColorPlayer1":
+				CambiarColorPlayer(0);
+				break;
+			case "btnColorPlayer2":
+				CambiarColorPlayer(1);
+				break;
+			case "btnColorPlayer3":
+				CambiarColorPlayer(2);
+				break;
+			case "btnColorPlayer4":
+				CambiarColorPlayer(3);
+				break;
+			case "btnColorPlayer5":
+				CambiarColorPlayer(4);
+				break;
+			case "btnColorPlayer6":
+				CambiarColorPlayer(5);
+				break;
 		}
 		CargarPantalla ();
 	}
@@ -182,7 +200,7 @@ public class MenuPlayers : MonoBehaviour {
 	/// </summary>
 	public void CargarPantalla(){
 		//Mostrar Opciones de players
-		if(AppScript.partida.opciones.tipoTablero == TipoTablero.TwoPlayers){
+		if(AppScript.partida.opciones.tipoTablero == TipoTablero.sencillo){
 			NGUITools.SetActive(goPlayer5,false);
 			NGUITools.SetActive(goPlayer6,false);
 		}else{
@@ -236,7 +254,7 @@ public class MenuPlayers : MonoBehaviour {
 	/// </summary>
 	static void CambiarTipoPlayer(int id)
 	{
-		if(AppScript.partida.opciones.tipoTablero == TipoTablero.TwoPlayers && id > 3){
+		if(AppScript.partida.opciones.tipoTablero == TipoTablero.sencillo && id > 3){
 			AppScript.partida.Players[id].Tipo = TipoPlayer.No;
 		}else{
 			int cont =(int)(AppScript.partida.Players [id].Tipo);
@@ -255,7 +273,7 @@ public class MenuPlayers : MonoBehaviour {
 		int cont =(int)(AppScript.partida.Players [id].Color);
 		cont+=1;
 		int max = 0;
-		if (AppScript.partida.opciones.tipoTablero == TipoTablero.TwoPlayers) {
+		if (AppScript.partida.opciones.tipoTablero == TipoTablero.sencillo) {
 			max = 4;
 		}else{
 			max = 6;
