@@ -1,0 +1,22 @@
+using Xunit;
+
+public class ArranqueTests
+{
+    [Fact]
+    public void PrimerArranqueIdiomaSplashGraciasYMenu()
+    {
+        string datos = Mundo.Nuevo();
+        Assert.Contains("uiMode: Language", Mundo.Correr("frames 5", "show"));
+        Mundo.Correr("click btnAceptarIdioma MenuIdioma", "frames 40");
+        Assert.Equal(UIMode.Splash, AppScript.uiMode);
+        string pantalla = Mundo.Correr("click btnStart MenuSplash", "frames 60", "show");
+        Assert.Contains("uiMode: Msg", pantalla);
+        Assert.Contains("Thank", pantalla);
+        Assert.Contains("uiMode: Main", Mundo.Correr("click btnMsgAceptarSolo MenuMsg", "frames 60", "show"));
+
+        //Segundo arranque: splash y luego el menú principal
+        Mundo.Nuevo(datos);
+        Assert.Equal(UIMode.Splash, AppScript.uiMode);
+        Assert.Contains("uiMode: Main", Mundo.Correr("click btnStart MenuSplash", "frames 60", "show"));
+    }
+}
