@@ -48,7 +48,7 @@ public static class Anfitrion
                     Llamar(partes[2], partes[3]);
                     break;
                 case "tap":
-                    Lean.LeanTouch.Tocar(Buscar(partes[1]));
+                    Lean.LeanTouch.Tocar(Buscar(string.Join(" ", partes.Skip(1))));
                     Escena.Frame();
                     break;
                 case "drag":
@@ -68,7 +68,7 @@ public static class Anfitrion
                         Escena.Frame();
                     break;
                 case "show":
-                    salida.Write(partes.Length > 1 ? Mostrar(Buscar(partes[1])) : Mostrar());
+                    salida.Write(partes.Length > 1 ? Mostrar(Buscar(string.Join(" ", partes.Skip(1)))) : Mostrar());
                     break;
                 case "state":
                     salida.WriteLine(AppScript.partida == null ? "-" : AppScript.partida.ToString());

@@ -31,18 +31,17 @@ public class CameraMove : MonoBehaviour {
 				}else if ( (touch.phase == TouchPhase.Moved) && (touch.fingerId == touchBound))
 				{
 					Vector3 CamActualPosition = Camera.main.transform.position;
-					// 0.001 per pixel of drag; e.g. a 100 px swipe moves 0.1 units. The y term
-					// passes the camera's height as a local-axis offset each move.
-					Vector3 moveCamera = new Vector3(touch.deltaPosition.x * 0.001f,Camera.main.transform.position.y,touch.deltaPosition.y * 0.001f);
-					// Moves only while x is strictly inside the min-max bounds and z is above both
-					// posCamMin.z and posCamMax.z.
+					// 0.001 per pixel of drag; e.g. a 100 px swipe moves 0.1 units. The y term is 0,
+					// so a drag adds no height of its own.
+					Vector3 moveCamera = new Vector3(touch.deltaPosition.x * 0.001f,0f,touch.deltaPosition.y * 0.001f);
+					// Moves only while x and z are strictly inside the posCamMin-posCamMax bounds.
 					if(Camera.main.transform.position.x > AppScript.posCamMin.x)
 					{
 						if (Camera.main.transform.position.x < AppScript.posCamMax.x ) 
 						{
 							if (Camera.main.transform.position.z > AppScript.posCamMin.z ) 
 							{
-								if (Camera.main.transform.position.z > AppScript.posCamMax.z ) 
+								if (Camera.main.transform.position.z < AppScript.posCamMax.z ) 
 								{
 									Camera.main.transform.Translate(moveCamera);
 								}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Parchis.Engine;
+
+//Guarda y carga la partida normal (AppScript.partidaNormal) en JSON
+public static class Ficheros
+{
+    //Devuelve la partida normal en JSON, o vacio si no hay partida que guardar
+    public static string SerializarPartida()
+    {
+        Partida partida = AppScript.partidaNormal;
+        if (partida == null)
+            return string.Empty;
+
+        JObject opciones = new JObject {
+            { "tipoTablero", (int)partida.tipoTablero },
+            { "numDados", (int)partida.opciones.numDados },
+            { "fichaSalida", (int)partida.opciones.fichaSalida },
+            { "dificultad", (int)partida.opciones.dificultad },
+            { "contar6", partida.opciones.contar6 },
+            { "barrerasBlancas", partida.opciones.barrerasBlancas },
+            { "barrerasMulti", partida.opciones.barrerasMulti }
+        };
+
+        JArray players = new JArray();
+        foreach (Player pl in partida.Players)
+        {
+            JArray fichas = new JArray();
+            foreach (Ficha f in pl.Fichas)
+            {
+                fichas.Add(new JObject {
+                    { "id", f.Id },
+                    { "cas", f.Cas == null ? -1 : f.Cas.Id },
+                    { "pos", (int)f.PosFicha }
+                });
+            }
+            players.Add(new JObject {
+                { "id", pl.Id },
+                { "nombre", pl.Nombre },
+                { "tipo", (int)pl.Tipo },
+                { "color", (int)pl.Color },
+                { "photonId", pl.PhotonId },
+                { "fichas", fichas },
+                { "stat", JObject.FromObject(pl.StatPartida) }
+            });
+        }
+
+        JArray consola = new JArray();
+        foreach (Mensaje m in partida.MensajesConsola)
+        {
+            consola.Add(new JObject { { "texto", m.Texto }, { "color", (int)m.Color } });
+        }
+
+        JObject json = new JObject {
+            { "opciones", opciones },
+            { "players", players },
+            { "playersJuego", new JArray(partida.PlayersJuego.Select(p => p.Id)) },
+            { "turno", partida.Turno },
+            { "ronda", partida.Ronda },
+            { "ganadorSorteo", partida.GanadorSorteo },
+            { "progresos", JArray.FromObject(partida.Progresos) },
+            { "consola", consola },
+            { "lastGameMode", (int)AppScript.gameMode },
+            { "segundos", partida.Segundos },
+            { "acabada", partida.Acabada }
+        };
+        return json.ToString(Formatting.None);
+    }
+
+    //Reconstruye AppScript.partidaNormal desde el JSON de SerializarPartida
+    public static void DeserializarPartida(string jsonPartida)
+    {
+        if (string.IsNullOrEmpty(jsonPartida))
+            return;
+
+        JObject json = JObject.Parse(jsonPartida);
+        Partida anterior = AppScript.partidaNormal;
+        Partida partida = new Partida();
+
+        JObject opciones = (JObject)json["opciones"];
+        partida.tipoTablero = (TipoTablero)(int)opciones["tipoTablero"];
+        partida.opciones.tipoTablero = partida.tipoTablero;
+        partida.opciones.numDados = (NumDados)(int)opciones["numDados"];
+        partida.opciones.fichaSalida = (FichaSalida)(int)opciones["fichaSalida"];
+        partida.opciones.dificultad = (Dificultad)(int)opciones["dificultad"];
+        partida.opciones.contar6 = (bool)opciones["contar6"];
+        partida.opciones.barrerasBlancas = (bool)opciones["barrerasBlancas"];
+        partida.opciones.barrerasMulti = (bool)opciones["barrerasMulti"];
+        partida.Tab = partida.tipoTablero == TipoTablero.sencillo ? AppScript.tableroP4 : AppScript.tableroP6;
+
+        foreach (JObject jp in (JArray)json["players"])
+        {
+            Player pl = partida.Players.First(p => p.Id == (int)jp["id"]);
+            pl.Nombre = (string)jp["nombre"];
+            pl.Tipo = (TipoPlayer)(int)jp["tipo"];
+            pl.Color = (ColorJuego)(int)jp["color"];
+            pl.PhotonId = (int)jp["photonId"];
+            pl.StatPartida = jp["stat"].ToObject<Estadistica>();
+            foreach (JObject jf in (JArray)jp["fichas"])
+            {
+                Ficha f = pl.Fichas.First(x => x.Id == (int)jf["id"]);
+                int cas = (int)jf["cas"];
+                f.Cas = cas < 0 ? null : partida.Tab.CasillaById(cas);
+                f.PosFicha = (PosicionFicha)(int)jf["pos"];
+            }
+        }
+
+        partida.PlayersJuego = json["playersJuego"].Select(id => partida.Players.First(p => p.Id == (int)id)).ToList();
+        partida.Turno = (int)json["turno"];
+        partida.Ronda = (int)json["ronda"];
+        partida.GanadorSorteo = (int)json["ganadorSorteo"];
+        partida.Progresos = json["progresos"].ToObject<List<List<float>>>();
+        partida.MensajesConsola = json["consola"].Select(m => new Mensaje((string)m["texto"], (ColorJuego)(int)m["color"])).ToList();
+        partida.lastGameMode = (GameState)(int)json["lastGameMode"];
+        partida.Segundos = (float)json["segundos"];
+        partida.Acabada = (bool)json["acabada"];
+
+        AppScript.partidaNormal = partida;
+        if (AppScript.partida == anterior)
+            AppScript.partida = partida;
+    }
+}
