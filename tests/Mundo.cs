@@ -10,11 +10,23 @@ public static class Mundo
 {
     public static string Nuevo(string datos = null)
     {
+        //Un reinicio cierra antes el programa anterior, como al salir del anfitrión
+        if (datos != null)
+            Application.Quit();
         datos = datos ?? Directory.CreateTempSubdirectory("parchis").FullName;
         Environment.SetEnvironmentVariable("PARCHIS_DATA", datos);
         Escena.Reiniciar();
+        Localization.language = "English";
         PhotonNetwork.Reiniciar();
         Anfitrion.Iniciar();
+        return datos;
+    }
+
+    //Primer arranque hasta el menú principal
+    public static string Menu()
+    {
+        string datos = Nuevo();
+        Correr("click btnAceptarIdioma MenuIdioma", "frames 40", "click btnStart MenuSplash", "frames 60", "click btnMsgAceptarSolo MenuMsg", "frames 100");
         return datos;
     }
 
