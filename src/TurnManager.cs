@@ -254,6 +254,11 @@ public class TurnManager : MonoBehaviour
         cuentaAtras.Disable();
     }
 
+    void OnDisconnectedFromPhoton()
+    {
+        OnLeftRoom();
+    }
+
     void OnPhotonPlayerDisconnected(PhotonPlayer jugador)
     {
         LiberarAsientos(jugador.ID);
