@@ -150,6 +150,17 @@ public partial class AppScript : MonoBehaviour
             Colgar(GameObject.Find("Player" + i).transform, "imgPlayer" + i, "imgColor" + i, "txtPlayer" + i, "subColor" + i, "subTipo" + i, "btnTipoPlayer" + i, "btnColorPlayer" + i);
         Colgar(menuGameOptions.transform, "tileDificultad");
         Colgar(GameObject.Find("tileDificultad").transform, "txtDificultad", "imgDificultad");
+        //Las páginas de estadísticas
+        Colgar(menuStats.transform, "pnlStatsConsola", "pnlStatsPartida", "pnlStatsGrafica", "pnlStatsTotal", "pnlStatsOnline");
+        Colgar(GameObject.Find("pnlStatsConsola").transform, "lblStatsConsola");
+        Colgar(GameObject.Find("pnlStatsGrafica").transform, "pnlStatsGraficaLabels", "StatsLinea1", "StatsLinea2", "StatsLinea3", "StatsLinea4", "StatsLinea5", "StatsLinea6");
+        Colgar(GameObject.Find("pnlStatsOnline").transform, "StatDatosOL", "lblNombreStatsOL");
+        for (int i = 1; i <= 6; i++)
+        {
+            Colgar(GameObject.Find("pnlStatsPartida").transform, "Player" + i + "Stats");
+            Colgar(GameObject.Find("Player" + i + "Stats").transform, "StatsBarra" + i, "StatsDatos" + i, "StatsNombre" + i, "StatsPorc" + i, "StatsIcono" + i);
+            Colgar(GameObject.Find("pnlStatsTotal").transform, "TotalStatsDatos" + i, "TotalStatsColor" + i);
+        }
         barraMenu = GameObject.Find("BarraMenu").GetComponent<BarraMenu>();
         //Con btnAtras ya puesto, su Start no busca el resto de la barra
         barraMenu.CargarComponentes();

@@ -32,7 +32,7 @@ public static class Ficheros
             {
                 fichas.Add(new JObject {
                     { "id", f.Id },
-                    { "cas", f.Cas == null ? -1 : f.Cas.Id },
+                    { "cas", f.Cas.Id },
                     { "pos", (int)f.PosFicha }
                 });
             }
@@ -101,8 +101,7 @@ public static class Ficheros
             foreach (JObject jf in (JArray)jp["fichas"])
             {
                 Ficha f = pl.Fichas.First(x => x.Id == (int)jf["id"]);
-                int cas = (int)jf["cas"];
-                f.Cas = cas < 0 ? null : partida.Tab.CasillaById(cas);
+                f.Cas = partida.Tab.CasillaById((int)jf["cas"]);
                 f.PosFicha = (PosicionFicha)(int)jf["pos"];
             }
         }
@@ -117,8 +116,14 @@ public static class Ficheros
         partida.Segundos = (float)json["segundos"];
         partida.Acabada = (bool)json["acabada"];
 
+        //Las fichas y dados de la partida anterior salen de la escena
+        if (anterior != null)
+            anterior.LimpiarTablero();
         AppScript.partidaNormal = partida;
         if (AppScript.partida == anterior)
             AppScript.partida = partida;
+        //La consola y los marcadores se pintan de nuevo con lo cargado
+        AppScript.actualizarConsola = true;
+        AppScript.actualizarHUD = true;
     }
 }

@@ -288,6 +288,7 @@ public class MenuStats : MonoBehaviour {
 		// Any exception only sets AppScript.Excepcion to its message; the chart stays as far as it
 		// was drawn.
 		try{
+			LimpiarGrafica();
 			AppScript.barraTitulo.lblTitulo.text = Localization.Get("tit" + AppScript.uiMode) + ": "+ Localization.Get("Grafica");
 		
 			if (AppScript.partida.Ronda > 0) {

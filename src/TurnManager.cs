@@ -20,13 +20,10 @@ public class TurnManager : MonoBehaviour
     bool creador;
     GameState modoAnterior;
 
+    //Al crearlo AppScript, con las pantallas ya encontradas
     void Awake()
     {
         PhotonNetwork.OnEventCall += OnEvent;
-    }
-
-    void Start()
-    {
         //El reloj del turno, en su etiqueta de la pantalla del juego
         cuentaAtras = GameObject.Find("lblCuentaAtras").GetComponent<CuentaAtras>();
         cuentaAtras.transform.SetParent(AppScript.menuGame.transform, false);
@@ -34,7 +31,15 @@ public class TurnManager : MonoBehaviour
 
     void Update()
     {
-        if (!PhotonNetwork.inRoom || AppScript.tipoPartida != TipoPartida.OnLine || AppScript.uiMode != UIMode.Game)
+        if (!PhotonNetwork.inRoom || AppScript.tipoPartida != TipoPartida.OnLine)
+            return;
+        //Una partida acabada ya no se ofrece en el listado
+        if (AppScript.partidaOnline.Acabada && IsLocalPlayerMaster())
+        {
+            PhotonNetwork.room.open = false;
+            PhotonNetwork.room.visible = false;
+        }
+        if (AppScript.uiMode != UIMode.Game)
             return;
         Partida partida = AppScript.partida;
 

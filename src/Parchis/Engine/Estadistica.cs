@@ -19,9 +19,6 @@ namespace Parchis.Engine
         //Orden de llegada a la meta en la partida (0 mientras no ha acabado)
         public int Puesto;
 
-        //Parte de esta estadistica ya sumada al total, para no contarla dos veces
-        private Estadistica sumada;
-
         //Lineas que muestran las paginas de estadisticas
         [JsonIgnore]
         public string TextoEstadistica
@@ -41,20 +38,22 @@ namespace Parchis.Engine
             }
         }
 
-        //Suma al total lo que aun no se le ha sumado de esta estadistica
-        public void SumarA(Estadistica total)
+        //Suma lo que la estadistica de una partida tiene de mas sobre lo ya sumado de ella
+        public void Sumar(Estadistica partida, Estadistica sumada)
         {
-            Estadistica s = sumada ?? new Estadistica();
-            total.DadosTirados += DadosTirados - s.DadosTirados;
-            total.Seises += Seises - s.Seises;
-            total.FichasComidas += FichasComidas - s.FichasComidas;
-            total.FichasPerdidas += FichasPerdidas - s.FichasPerdidas;
-            total.FichasEnMeta += FichasEnMeta - s.FichasEnMeta;
-            total.PartidasJugadas += PartidasJugadas - s.PartidasJugadas;
-            total.PartidasGanadas += PartidasGanadas - s.PartidasGanadas;
-            total.PartidasPerdidas += PartidasPerdidas - s.PartidasPerdidas;
-            sumada = (Estadistica)MemberwiseClone();
-            sumada.sumada = null;
+            DadosTirados += partida.DadosTirados - sumada.DadosTirados;
+            Seises += partida.Seises - sumada.Seises;
+            FichasComidas += partida.FichasComidas - sumada.FichasComidas;
+            FichasPerdidas += partida.FichasPerdidas - sumada.FichasPerdidas;
+            FichasEnMeta += partida.FichasEnMeta - sumada.FichasEnMeta;
+            PartidasJugadas += partida.PartidasJugadas - sumada.PartidasJugadas;
+            PartidasGanadas += partida.PartidasGanadas - sumada.PartidasGanadas;
+            PartidasPerdidas += partida.PartidasPerdidas - sumada.PartidasPerdidas;
+        }
+
+        public Estadistica Copia()
+        {
+            return (Estadistica)MemberwiseClone();
         }
     }
 }

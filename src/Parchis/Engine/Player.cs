@@ -231,6 +231,11 @@ namespace Parchis.Engine
             Turno.spriteName = "Turno";
             Nombre = GameObject.Find("Hud" + color.ToString() + "Nombre").GetComponent<UILabel>();
             Datos = GameObject.Find("Hud" + color.ToString() + "Datos").GetComponent<UILabel>();
+            //En la escena el marcador cuelga de la pantalla de juego
+            panel.transform.SetParent(AppScript.panelGame, false);
+            Turno.transform.SetParent(panel.transform, false);
+            Nombre.transform.SetParent(panel.transform, false);
+            Datos.transform.SetParent(panel.transform, false);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
 
@@ -11,24 +12,31 @@ namespace Parchis.Engine
         public Estadistica StatTotal = new Estadistica();
         //Clave de PlayerPrefs de las estadisticas totales: una por asiento y otra para el jugador online
         private string claveStat;
+        //Totales por clave: los jugadores de la misma clave (partida normal y online) comparten el objeto
+        private static Dictionary<string, Estadistica> totales = new Dictionary<string, Estadistica>();
+        //Lo que ya se ha sumado al total de la estadistica de partida statSumadaDe
+        private Estadistica statSumadaDe;
+        private Estadistica statSumada;
 
         //Empieza las estadisticas de la partida y carga las totales
         public void CargarEstadisticas()
         {
             claveStat = Tipo == TipoPlayer.Online ? "StatTotalOnline" : "StatTotal" + Id;
             StatPartida = new Estadistica();
-            StatTotal = null;
+            if (!totales.TryGetValue(claveStat, out StatTotal))
+            {
+                StatTotal = new Estadistica();
+                totales[claveStat] = StatTotal;
+            }
+            //Lo guardado es lo ultimo: todo cambio de los totales se guarda al hacerlo
             try
             {
-                if (PlayerPrefs.HasKey(claveStat))
-                    StatTotal = JsonConvert.DeserializeObject<Estadistica>(PlayerPrefs.GetString(claveStat));
+                JsonConvert.PopulateObject(PlayerPrefs.GetString(claveStat, JsonConvert.SerializeObject(new Estadistica())), StatTotal);
             }
             catch (Exception ex)
             {
                 AppScript.Excepcion = ex.Message;
             }
-            if (StatTotal == null)
-                StatTotal = new Estadistica();
         }
 
         //Porcentaje del recorrido hecho por las cuatro fichas: en casa nada, en la meta el trayecto entero
@@ -61,17 +69,31 @@ namespace Parchis.Engine
             StatPartida.PartidasPerdidas = ganada ? 0 : 1;
         }
 
-        //Suma al total lo que falte de la partida y lo guarda
+        //Suma al total lo que falte de la partida (sin contar nada dos veces) y lo guarda
         public void ActualizarEstadistica()
         {
-            StatPartida.SumarA(StatTotal);
+            //Los asientos de la partida online no suman: su jugador local lo suma al jugador online
+            if (AppScript.partidaOnline != null && AppScript.partidaOnline.Players.Contains(this))
+                return;
+
+            Estadistica partida = StatPartida;
+            //El jugador online suma lo de su asiento (el humano) en la partida online
+            if (this == AppScript.OnlinePlayer && AppScript.partidaOnline != null && AppScript.partidaOnline.FirstHumanPlayer() != null)
+                partida = AppScript.partidaOnline.FirstHumanPlayer().StatPartida;
+            if (statSumadaDe != partida)
+            {
+                statSumadaDe = partida;
+                statSumada = new Estadistica();
+            }
+            StatTotal.Sumar(partida, statSumada);
+            statSumada = partida.Copia();
             GuardarEstadisticas();
         }
 
         //Pone a cero las estadisticas totales
         public void ReiniciarEstadisticas()
         {
-            StatTotal = new Estadistica();
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(new Estadistica()), StatTotal);
             GuardarEstadisticas();
         }
 
