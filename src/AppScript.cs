@@ -374,11 +374,16 @@ public partial class AppScript : MonoBehaviour
                 menuStats.CargarPantalla();
                 break;
             case UIMode.OnLine:
+                //Las pantallas online son las de la partida online
+                partida = partidaOnline;
                 //Sólo al llegar desde el menú (o su aviso) se conecta
                 menuOnLine.CargarPantalla(anterior == UIMode.Main || anterior == UIMode.Msg);
                 PlayerPrefs.SetString("UltimaConexion", DateTime.Now.ToString("dd/MM/yyyy HH:mm"));
                 break;
             case UIMode.OnLineSearch:
+                partida = partidaOnline;
+                //La lista de salas se llena con sus filas visibles
+                NGUITools.SetActive(menuOnLineSearch.gameObject, true);
                 menuOnLineSearch.CargarPantalla(true);
                 break;
         }

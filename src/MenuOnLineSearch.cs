@@ -288,7 +288,7 @@ public class MenuOnLineSearch : MonoBehaviour
 			case "tileRoomSearch":
 				if (txtNombreRoom.value.Length>3) {
 					filtro = txtNombreRoom.value;
-					CargarPantalla(true);							
+					CargarPantalla(false);							
 				}
 				break;
 			case "tileJoinGame":

@@ -84,8 +84,9 @@ public class JuegoTests
         Assert.Contains(pl.Nombre + " takes a piece out", Mundo.Correr("show lblGameConsola"));
         //Con la salida llena de fichas propias el otro 5 no saca otra: el toque suena BadTouch y no cambia nada
         string fichas = pl.SerializarFichas();
+        int sonados = AudioSource.Sonados.Count;
         Mundo.Correr("tap FichaVerde3");
-        Assert.Equal("BadTouch", AudioSource.Sonados.Last());
+        Assert.Contains("BadTouch", AudioSource.Sonados.Skip(sonados));
         Assert.Equal(fichas, pl.SerializarFichas());
         Assert.Equal(GameState.ElegirFicha, AppScript.gameMode);
         Mundo.Correr("tap FichaVerde1");

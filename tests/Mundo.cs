@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Parchis.Engine;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +30,32 @@ public static class Mundo
         string datos = Nuevo();
         Correr("click btnAceptarIdioma MenuIdioma", "frames 40", "click btnStart MenuSplash", "frames 60", "click btnMsgAceptarSolo MenuMsg", "frames 100");
         return datos;
+    }
+
+    //Una partida de humano y tres CPU, jugada hasta que vuelve a tocarle tirar al humano en la ronda dada
+    public static void JugarHastaRonda(int ronda)
+    {
+        Correr("click tileMainNueva MenuMain", "frames 100", "click btnAdelante BarraMenu ButtonClickHandler");
+        AppScript.opciones.moveFast = true;
+        Partida partida = AppScript.partida;
+        for (int i = 0; i < 20000 && !(partida.Ronda >= ronda && AppScript.gameMode == GameState.TirarDados && partida.isHuman); i++)
+            Paso();
+        Assert.True(partida.Ronda >= ronda);
+    }
+
+    //Un paso de la partida: lo que toque hacer al humano (tirar, elegir dado, tocar una ficha que puede
+    //mover) y un frame
+    public static void Paso()
+    {
+        Partida partida = AppScript.partida;
+        GameState modo = AppScript.gameMode;
+        if ((modo == GameState.TirarDados && partida.isHuman) || (modo == GameState.Sorteo && partida.FirstHumanPlayer().Empate))
+            Correr("click tileGameRoll MenuGame");
+        else if (modo == GameState.ElegirFicha && partida.isHuman && AppScript.touchstate == TouchState.Dice)
+            Correr(partida.JugadorActual.UltimaTirada.Tiradas[0].Permitida ? "click ScoreButton1 MenuGame" : "click ScoreButton2 MenuGame");
+        else if (modo == GameState.ElegirFicha && partida.isHuman && AppScript.touchstate == TouchState.Select)
+            Correr("tap " + partida.JugadorActual.Fichas.First(f => f.halo != null).prefab.name);
+        Correr("frames 1");
     }
 
     //Ejecuta las órdenes del anfitrión y devuelve lo que escriben

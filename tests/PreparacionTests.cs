@@ -42,8 +42,8 @@ public class PreparacionTests
     public void NuevaConPartidaEmpezadaPreguntaAntes()
     {
         Mundo.Menu();
-        Mundo.Correr("click tileMainNueva MenuMain", "frames 100", "click btnAdelante BarraMenu ButtonClickHandler", "frames 100",
-            "click tileGameRoll MenuGame", "frames 300", "click tileGamePause MenuGame", "frames 100", "click btnAbandonar MenuPause", "frames 60",
+        Mundo.JugarHastaRonda(1);
+        Mundo.Correr("click tileGamePause MenuGame", "frames 100", "click btnAbandonar MenuPause", "frames 60",
             "click btnMsgAceptar MenuMsg", "frames 100");
         Assert.Equal(UIMode.Main, AppScript.uiMode);
         Assert.True(AppScript.partida.Comenzada);
