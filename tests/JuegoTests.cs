@@ -11,13 +11,7 @@ public class JuegoTests
     private static Player TurnoHumano(params string[] opciones)
     {
         Mundo.Menu();
-        Mundo.Correr("click tileMainNueva MenuMain", "frames 100");
-        Mundo.Correr(opciones);
-        Mundo.Correr("click btnAdelante BarraMenu ButtonClickHandler");
-        AppScript.opciones.moveFast = true;
-        for (int i = 0; i < 3000 && !(AppScript.gameMode == GameState.TirarDados && AppScript.partida.isHuman); i++)
-            Mundo.Correr(AppScript.gameMode == GameState.Sorteo ? "click tileGameRoll MenuGame" : "frames 1", "frames 1");
-        Assert.True(AppScript.gameMode == GameState.TirarDados && AppScript.partida.isHuman);
+        Mundo.JugarHastaRonda(1, opciones);
         foreach (Player p in AppScript.partida.PlayersJuego)
             foreach (Ficha f in p.Fichas)
                 f.Cas = p.casas[f.Id - 1];
@@ -41,20 +35,13 @@ public class JuegoTests
         Player humano = partida.FirstHumanPlayer();
         for (int i = 0; i < 40000 && !partida.Acabada; i++)
         {
-            GameState modo = AppScript.gameMode;
             if (AppScript.uiMode == UIMode.Msg)
             {
                 //Una CPU ha acabado y el humano sigue
                 Assert.Equal(MsgMode.ContinuarPartida, AppScript.menuMensaje.modo);
                 Mundo.Correr("click btnMsgAceptar MenuMsg", "frames 60");
             }
-            else if ((modo == GameState.TirarDados && partida.isHuman) || (modo == GameState.Sorteo && humano.Empate))
-                Mundo.Correr("click tileGameRoll MenuGame");
-            else if (modo == GameState.ElegirFicha && partida.isHuman && AppScript.touchstate == TouchState.Dice)
-                Mundo.Correr(humano.UltimaTirada.Tiradas[0].Permitida ? "click ScoreButton1 MenuGame" : "click ScoreButton2 MenuGame");
-            else if (modo == GameState.ElegirFicha && partida.isHuman && AppScript.touchstate == TouchState.Select)
-                Mundo.Correr("tap " + humano.Fichas.First(f => f.halo != null).prefab.name);
-            Mundo.Correr("frames 1");
+            Mundo.Paso();
         }
 
         Assert.True(partida.Acabada);

@@ -32,10 +32,13 @@ public static class Mundo
         return datos;
     }
 
-    //Una partida de humano y tres CPU, jugada hasta que vuelve a tocarle tirar al humano en la ronda dada
-    public static void JugarHastaRonda(int ronda)
+    //Una partida de humano y tres CPU (con esas órdenes en las opciones), jugada hasta que le toca tirar
+    //al humano en la ronda dada
+    public static void JugarHastaRonda(int ronda, params string[] opciones)
     {
-        Correr("click tileMainNueva MenuMain", "frames 100", "click btnAdelante BarraMenu ButtonClickHandler");
+        Correr("click tileMainNueva MenuMain", "frames 100");
+        Correr(opciones);
+        Correr("click btnAdelante BarraMenu ButtonClickHandler");
         AppScript.opciones.moveFast = true;
         Partida partida = AppScript.partida;
         for (int i = 0; i < 20000 && !(partida.Ronda >= ronda && AppScript.gameMode == GameState.TirarDados && partida.isHuman); i++)
