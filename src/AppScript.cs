@@ -241,8 +241,6 @@ public partial class AppScript : MonoBehaviour
         //La música sigue con otra canción cuando acaba una (respetando la pausa tras parar)
         if (appMode == AppMode.Game && opciones.Music && audioSourceMusica != null && !audioSourceMusica.isPlaying && Sonido.timePause == 0f)
             Sonido.sonarMusica(Utilidades.RandomInt(1, 6), Time.deltaTime);
-
-        opciones.Guardar();
     }
 
     void OnApplicationQuit()
@@ -303,6 +301,8 @@ public partial class AppScript : MonoBehaviour
         //Las opciones elegidas se guardan para la próxima partida
         if (anterior == UIMode.GameOptions && mode != UIMode.GameOptions)
             opciones.opcionesPartida = partida.opciones.Copia();
+        //Las opciones cambian en las pantallas: se guardan al salir de cada una
+        opciones.Guardar();
         //En el primer arranque el idioma queda guardado al salir del selector
         if (anterior == UIMode.Language && !PlayerPrefs.HasKey("Idioma"))
         {
