@@ -29,6 +29,11 @@ public class TurnManager : MonoBehaviour
         cuentaAtras.transform.SetParent(AppScript.menuGame.transform, false);
     }
 
+    void OnDestroy()
+    {
+        PhotonNetwork.OnEventCall -= OnEvent;
+    }
+
     void Update()
     {
         if (!PhotonNetwork.inRoom || AppScript.tipoPartida != TipoPartida.OnLine)
