@@ -269,11 +269,6 @@ public class TurnManager : MonoBehaviour
         OnLeftRoom();
     }
 
-    void OnPhotonPlayerDisconnected(PhotonPlayer jugador)
-    {
-        LiberarAsientos(jugador.ID);
-    }
-
     //Lo que el master pone en la sala corrige aquí lo que falte (eventos perdidos, asientos nuevos)
     void OnPhotonCustomRoomPropertiesChanged(Hashtable cambios)
     {

@@ -16,7 +16,7 @@ namespace I2.Loc {
 
 		/// <summary>Whether the csv has the language; allowDiscartingRegion also matches "English (Canada)"
 		/// with "English". The csv is loaded on first use, so initialize changes nothing.</summary>
-		public static bool HasLanguage(string language, bool allowDiscartingRegion = true, bool initialize = true) {
+		public static bool HasLanguage(string language, bool allowDiscartingRegion, bool initialize) {
 			return Buscar(language, allowDiscartingRegion) != null;
 		}
 

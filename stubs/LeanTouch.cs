@@ -6,20 +6,18 @@ using UnityEngine;
 namespace Lean {
 
 	public class LeanFinger {
-		public Vector2 ScreenPosition;
-
-		/// <summary>The ray from the main camera through the finger.</summary>
-		public Ray GetRay() { return Camera.main.ScreenPointToRay(ScreenPosition); }
+		/// <summary>The ray from the main camera (Physics.Raycast only needs where it starts).</summary>
+		public Ray GetRay() { return new Ray(Camera.main.transform.position); }
 	}
 
 	public static class LeanTouch {
 		public static event Action<LeanFinger> OnFingerTap;
 
-		/// <summary>A tap over `objetivo` (the centre of the screen): Physics.Raycast hits its collider
-		/// while OnFingerTap is raised once.</summary>
+		/// <summary>A tap over `objetivo`: Physics.Raycast hits its collider while OnFingerTap is raised
+		/// once.</summary>
 		public static void Tocar(GameObject objetivo) {
 			if (OnFingerTap == null) return;
-			LeanFinger dedo = new LeanFinger { ScreenPosition = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+			LeanFinger dedo = new LeanFinger();
 			Physics.Objetivo = objetivo;
 			try {
 				foreach (Action<LeanFinger> d in OnFingerTap.GetInvocationList())

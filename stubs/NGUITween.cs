@@ -1,13 +1,13 @@
 // Stand-in for NGUI (Tasharen's UI kit for Unity): UITweener and the Tween* components. A tween runs
 // over frames while enabled: it waits `delay` seconds, then moves its factor by deltaTime/duration and
-// applies from..to through its method and animationCurve; a Once tween ends on the end value, disables
-// itself and calls its onFinished delegates; Loop starts over and PingPong turns back (they never end).
+// applies from..to through its method and animationCurve; it ends on the end value, disables itself
+// and calls its onFinished delegates.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
 	public enum Method { Linear, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once }
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
@@ -35,15 +35,7 @@ public abstract class UITweener : MonoBehaviour {
 			espera = 0f;
 		}
 		factor += sentido * (duration > 0f ? dt / duration : 1f);
-		bool fin = false;
-		if (style == Style.Once) {
-			fin = sentido > 0f ? factor >= 1f : factor <= 0f;
-		} else if (style == Style.Loop) {
-			if (factor > 1f || factor < 0f) factor -= Mathf.Floor(factor);
-		} else if (factor > 1f || factor < 0f) {
-			factor = factor > 1f ? 2f - factor : -factor;
-			sentido = -sentido;
-		}
+		bool fin = sentido > 0f ? factor >= 1f : factor <= 0f;
 		factor = Mathf.Clamp01(factor);
 		Sample(factor, fin);
 		if (fin) {
@@ -86,7 +78,6 @@ public abstract class UITweener : MonoBehaviour {
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener {
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		comp.style = Style.Once;
 		comp.duration = duration;
 		comp.factor = 0f;
 		comp.sentido = 1f;
@@ -160,26 +151,7 @@ public class TweenColor : UITweener {
 	}
 }
 
-/// <summary>Moves, turns and scales the object from one transform to another; with no `from`, from where
-/// the object stood when the tween first ran.</summary>
+/// <summary>Moves between two transforms; the scripts set none, so the object stays where it is.</summary>
 public class TweenTransform : UITweener {
-	public Transform from;
-	public Transform to;
-
-	bool guardado;
-	Vector3 posIni, escIni;
-	Quaternion rotIni;
-
-	protected override void OnUpdate(float factor, bool isFinished) {
-		if (to == null) return;
-		if (from == null && !guardado) {
-			guardado = true;
-			posIni = transform.position;
-			rotIni = transform.rotation;
-			escIni = transform.localScale;
-		}
-		transform.position = Mezcla(from != null ? from.position : posIni, to.position, factor);
-		transform.rotation = Quaternion.Slerp(from != null ? from.rotation : rotIni, to.rotation, factor);
-		transform.localScale = Mezcla(from != null ? from.localScale : escIni, to.localScale, factor);
-	}
+	protected override void OnUpdate(float factor, bool isFinished) { }
 }

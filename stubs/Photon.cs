@@ -29,9 +29,7 @@ public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting
 
 public enum DisconnectCause { ExceptionOnConnect, DisconnectByClientTimeout }
 
-public enum ReceiverGroup { Others = 0, All = 1, MasterClient = 2 }
-
-public enum EventCaching { DoNotCache = 0, AddToRoomCache = 4, RemoveFromRoomCache = 6 }
+public enum ReceiverGroup { All = 1 }
 
 // Only the default lobby exists.
 public class TypedLobby
@@ -43,8 +41,6 @@ public class TypedLobby
 public class RoomOptions
 {
     public byte MaxPlayers;                         // 0: sin límite
-    public bool IsVisible = true;
-    public bool IsOpen = true;
     public Hashtable CustomRoomProperties;
     public string[] CustomRoomPropertiesForLobby;   // las únicas propiedades que ve el listado
 }
@@ -52,7 +48,6 @@ public class RoomOptions
 public class RaiseEventOptions
 {
     public ReceiverGroup Receivers;
-    public EventCaching CachingOption;
 }
 
 public class PhotonPlayer
@@ -60,18 +55,13 @@ public class PhotonPlayer
     public readonly bool isLocal;
     public int ID { get; internal set; }
     public string name { get; internal set; }
-    public Hashtable customProperties { get; private set; }
-    internal Room sala;
 
     internal PhotonPlayer(bool local, int id, string nombre)
     {
         isLocal = local;
         ID = id;
         name = nombre;
-        customProperties = new Hashtable();
     }
-
-    public bool isMasterClient { get { return sala != null && sala.master == this; } }
 }
 
 // A room as the lobby lists it: only the properties listed for the lobby.
@@ -83,12 +73,10 @@ public class RoomInfo
     internal bool abierta = true, vista = true;
     internal Hashtable propiedades = new Hashtable();
 
-    public bool removedFromList { get; internal set; }
     public string name { get { return nombre; } }
     public int playerCount { get { return cuenta; } }
     public int maxPlayers { get { return maximo; } }
     public bool open { get { return abierta; } }
-    public bool visible { get { return vista; } }
     public Hashtable customProperties { get { return propiedades; } }
 }
 
@@ -99,10 +87,9 @@ public class Room : RoomInfo
     internal string[] enLobby;
     internal List<PhotonPlayer> jugadores = new List<PhotonPlayer>();
     internal PhotonPlayer master;
-    internal List<object[]> cache = new List<object[]>();     // {código, contenido, emisor}
 
     public new bool open { get { return abierta; } set { abierta = value; } }
-    public new bool visible { get { return vista; } set { vista = value; } }
+    public bool visible { get { return vista; } set { vista = value; } }
 
     // Merges (a null value deletes the key); the room's players hear of it next frame.
     public void SetCustomProperties(Hashtable propertiesToSet)
@@ -129,7 +116,6 @@ public static class PhotonNetwork
 
     // Raised events that reach this client (not cleared by Reiniciar).
     public static EventCallback OnEventCall;
-    public static bool autoJoinLobby = true;
 
     static ClientState estado;
     static string version;
@@ -141,8 +127,6 @@ public static class PhotonNetwork
 
     public static PhotonPlayer player { get; private set; } = new PhotonPlayer(true, -1, "");
     public static Room room { get; private set; }
-
-    public static ClientState connectionStateDetailed { get { return estado; } }
 
     public static ConnectionState connectionState
     {
@@ -159,7 +143,6 @@ public static class PhotonNetwork
     }
 
     public static bool connected { get { return connectionState == ConnectionState.Connected; } }
-    public static bool connectedAndReady { get { return EnMaster || estado == ClientState.Joined; } }
     public static bool insideLobby { get { return estado == ClientState.JoinedLobby; } }
     public static bool inRoom { get { return estado == ClientState.Joined; } }
 
@@ -169,15 +152,11 @@ public static class PhotonNetwork
         set { player.name = value; }
     }
 
-    public static PhotonPlayer masterClient { get { return room == null ? null : room.master; } }
     public static bool isMasterClient { get { return inRoom && room.master == player; } }
     public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : room.jugadores.ToArray(); } }
-    public static PhotonPlayer[] otherPlayers { get { return playerList.Where(p => p != player).ToArray(); } }
 
     public static int countOfRooms { get { return connected ? Salas().Count() : 0; } }
     public static int countOfPlayersOnMaster { get { return connected && room == null ? 1 : 0; } }
-    public static int countOfPlayersInRooms { get { return connected ? Salas().Sum(s => s.cuenta) : 0; } }
-    public static int countOfPlayers { get { return countOfPlayersOnMaster + countOfPlayersInRooms; } }
 
     static bool EnMaster { get { return estado == ClientState.ConnectedToMaster || estado == ClientState.JoinedLobby; } }
 
@@ -211,20 +190,9 @@ public static class PhotonNetwork
         return true;
     }
 
-    // One server only: the best region is it.
-    public static bool ConnectToBestCloudServer(string gameVersion)
-    {
-        return ConnectUsingSettings(gameVersion);
-    }
-
     static void AlMaster()
     {
         estado = ClientState.ConnectedToMaster;
-        if (!autoJoinLobby)
-        {
-            Llamar("OnConnectedToMaster");
-            return;
-        }
         EnCola(() =>
         {
             if (estado != ClientState.ConnectedToMaster)
@@ -269,11 +237,7 @@ public static class PhotonNetwork
                 bool esta = listado.TryGetValue(s.nombre, out ri);
                 if (!s.vista)
                 {
-                    if (esta)
-                    {
-                        ri.removedFromList = true;
-                        listado.Remove(s.nombre);
-                    }
+                    listado.Remove(s.nombre);
                     continue;
                 }
                 if (!esta)
@@ -301,8 +265,6 @@ public static class PhotonNetwork
         s.nombre = string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString() : roomName;
         s.version = version;
         s.maximo = op.MaxPlayers;
-        s.abierta = op.IsOpen;
-        s.vista = op.IsVisible;
         s.enLobby = op.CustomRoomPropertiesForLobby == null ? new string[0] : op.CustomRoomPropertiesForLobby.ToArray();
         if (op.CustomRoomProperties != null)
             Mezclar(s.propiedades, op.CustomRoomProperties);
@@ -377,16 +339,12 @@ public static class PhotonNetwork
         if (creada != null)
             Llamar(creada);
         Llamar("OnJoinedRoom");
-        // Los eventos guardados en la sala llegan al que entra.
-        foreach (object[] e in s.cache.ToArray())
-            EnCola(() => Recibir(s, (byte)e[0], e[1], (int)e[2]));
     }
 
     static void Meter(Room s, PhotonPlayer p)
     {
         s.jugadores.Add(p);
         s.cuenta = s.jugadores.Count;
-        p.sala = s;
         if (s.master == null)
             s.master = p;
     }
@@ -395,8 +353,6 @@ public static class PhotonNetwork
     {
         s.jugadores.Remove(p);
         s.cuenta = s.jugadores.Count;
-        p.sala = null;
-        s.cache.RemoveAll(e => (int)e[2] == p.ID);
         if (s.master == p)
             s.master = s.jugadores.OrderBy(j => j.ID).FirstOrDefault();
     }
@@ -419,16 +375,8 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static void SetPlayerCustomProperties(Hashtable customProperties)
-    {
-        Hashtable cambios = Mezclar(player.customProperties, customProperties);
-        Room s = room;
-        if (s != null)
-            EnCola(() => { if (room == s) Llamar("OnPhotonPlayerPropertiesChanged", new object[] { player, cambios }); });
-    }
-
-    // Only in a room. Receivers.All (and MasterClient, to the master) deliver it back to this
-    // client next frame; Others reach no one, as no other client is connected.
+    // Only in a room. Receivers.All delivers it back to this client next frame; no other
+    // client is connected.
     public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
     {
         if (!inRoom || eventCode >= 200)
@@ -441,14 +389,7 @@ public static class PhotonNetwork
             contenido = Mezclar(new Hashtable(), (Hashtable)contenido);
         else if (contenido is Array)
             contenido = ((Array)contenido).Clone();
-        if (op.CachingOption == EventCaching.RemoveFromRoomCache)
-        {
-            s.cache.RemoveAll(e => (byte)e[0] == eventCode);
-            return true;
-        }
-        if (op.CachingOption == EventCaching.AddToRoomCache)
-            s.cache.Add(new object[] { eventCode, contenido, emisor });
-        if (op.Receivers == ReceiverGroup.All || (op.Receivers == ReceiverGroup.MasterClient && s.master == player))
+        if (op.Receivers == ReceiverGroup.All)
             EnCola(() => Recibir(s, eventCode, contenido, emisor));
         return true;
     }
@@ -459,21 +400,6 @@ public static class PhotonNetwork
             return;
         foreach (EventCallback d in OnEventCall.GetInvocationList())
             Escena.Ejecutar(d.Target as MonoBehaviour, () => d(codigo, contenido, emisor));
-    }
-
-    // Tests only: another client enters the room (open, with a free place); null where it cannot.
-    public static PhotonPlayer SimularJugador(string roomName, string name)
-    {
-        Room s = Sala(roomName);
-        if (s == null || !Cabe(s))
-            return null;
-        PhotonPlayer p = new PhotonPlayer(false, ++ultimoId, name);
-        Meter(s, p);
-        if (room == s)
-            EnCola(() => { if (room == s) Llamar("OnPhotonPlayerConnected", p); });
-        else if (insideLobby)
-            EnCola(() => { if (insideLobby) Llamar("OnReceivedRoomListUpdate"); });
-        return p;
     }
 
     // Tests only: forgets rooms, connection, local player and pending answers.
@@ -487,7 +413,6 @@ public static class PhotonNetwork
         ultimoId = 0;
         room = null;
         player = new PhotonPlayer(true, -1, "");
-        autoJoinLobby = true;
     }
 
     // Merges origen into destino (a null value deletes the key); returns the changes.

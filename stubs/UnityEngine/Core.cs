@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && !Vivo(this); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj) { Escena.Destruir(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Escena.Destruir(obj, t); }
@@ -55,7 +54,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return trans; } }
-		public bool activeSelf { get { return activo; } }
 		public bool activeInHierarchy {
 			get {
 				if (destruido || !activo) return false;
@@ -178,7 +176,6 @@ namespace UnityEngine {
 
 		internal Transform() { }
 
-		public Transform parent { get { return padre; } set { SetParent(value, true); } }
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			for (Transform t = p; t != null; t = t.padre)
@@ -309,7 +306,6 @@ namespace UnityEngine {
 			Application.Reiniciar();
 			Screen.width = 1280;
 			Screen.height = 720;
-			QualitySettings.Reiniciar();
 			PlayerPrefs.Cargar();
 			Lean.LeanTouch.Reiniciar();
 		}

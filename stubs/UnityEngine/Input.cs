@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): touch input, fed by the host with Input.Simular.
 namespace UnityEngine {
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch {
 		public int fingerId { get; set; }

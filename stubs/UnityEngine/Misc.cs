@@ -147,7 +147,7 @@ namespace UnityEngine {
 		public static void DeleteKey(string key) { if (datos.Remove(key)) Save(); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		/// <summary>Addresses given to OpenURL, in order.</summary>
@@ -178,12 +178,10 @@ namespace UnityEngine {
 	}
 
 	public static class QualitySettings {
-		static int nivel = 3;
-
 		public static string[] names { get { return new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" }; } }
+		//El nivel elegido (no se dibuja nada)
+		public static int nivel = 3;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { nivel = Math.Max(0, Math.Min(index, names.Length - 1)); }
-
-		internal static void Reiniciar() { nivel = 3; }
 	}
 
 	public struct Keyframe {

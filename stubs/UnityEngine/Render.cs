@@ -50,13 +50,5 @@ namespace UnityEngine {
 				return g.GetComponent<Camera>() ?? g.AddComponent<Camera>();
 			}
 		}
-
-		/// <summary>The ray from the camera through a pixel of the screen (perspective, fieldOfView).</summary>
-		public Ray ScreenPointToRay(Vector3 position) {
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-			float aspecto = Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
-			Vector3 dir = new Vector3((position.x / Screen.width * 2f - 1f) * tan * aspecto, (position.y / Screen.height * 2f - 1f) * tan, 1f);
-			return new Ray(transform.position, transform.rotation * dir);
-		}
 	}
 }
