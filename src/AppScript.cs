@@ -56,7 +56,8 @@ public partial class AppScript : MonoBehaviour
 
     //Límites de la cámara, alrededor de su posición inicial
     public static Vector3 posCamIni = new Vector3(0f, 12f, 0f);
-    public static Vector3 posCamMin, posCamMax;
+    public static Vector3 posCamMin = posCamIni - new Vector3(4f, 4f, 4f);
+    public static Vector3 posCamMax = posCamIni + new Vector3(4f, 4f, 4f);
 
     //Pantalla de espera
     public static bool bMostrarEspera, bCancelarEspera, bAceptarEspera;
@@ -171,8 +172,6 @@ public partial class AppScript : MonoBehaviour
         GameObject camara = GameObject.Find("Main Camera");
         camara.GetComponent<Camera>();
         camara.transform.position = posCamIni;
-        posCamMin = posCamIni - new Vector3(4f, 4f, 4f);
-        posCamMax = posCamIni + new Vector3(4f, 4f, 4f);
         camara.GetComponent<CameraMove>();
         camara.GetComponent<CameraZoom>();
 
@@ -186,6 +185,7 @@ public partial class AppScript : MonoBehaviour
         partidaNormal = new Partida();
         partidaOnline = new Partida();
         partida = partidaNormal;
+        //La partida guardada sustituye a la nueva; si no se puede leer, queda la nueva
         if (PlayerPrefs.HasKey("PartidaNormal"))
         {
             try
@@ -196,9 +196,7 @@ public partial class AppScript : MonoBehaviour
             catch (Exception e)
             {
                 Excepcion = e.Message;
-                partidaNormal = new Partida();
             }
-            partida = partidaNormal;
         }
         tablero = GameObject.Find("Tablero");
         tablero.GetComponent<Renderer>().material = TableroMaterial();
@@ -238,7 +236,7 @@ public partial class AppScript : MonoBehaviour
         ControlEspera();
         ControlJuego();
 
-        //La música sigue con otra canción cuando acaba una (respetando la pausa tras parar)
+        //En el juego suena música: al entrar y con otra canción cuando acaba una (respetando la pausa tras parar)
         if (appMode == AppMode.Game && opciones.Music && audioSourceMusica != null && !audioSourceMusica.isPlaying && Sonido.timePause == 0f)
             Sonido.sonarMusica(Utilidades.RandomInt(1, 6), Time.deltaTime);
     }
@@ -355,8 +353,6 @@ public partial class AppScript : MonoBehaviour
                 break;
             case UIMode.Game:
                 menuGame.CargarPantalla();
-                if (opciones.Music && !audioSourceMusica.isPlaying && Sonido.timePause == 0f)
-                    Sonido.sonarMusica(Utilidades.RandomInt(1, 6));
                 break;
             case UIMode.Pause:
                 menuPausa.CargarPantalla();
@@ -389,25 +385,19 @@ public partial class AppScript : MonoBehaviour
         }
     }
 
-    //Deja cada tile en su sitio y oculta la pantalla que salía
+    //Deja cada tile en su sitio, como si hubiera acabado, y oculta la pantalla que salía
     static void TerminarTransicion()
     {
         foreach (Tile t in Tile.listaTilesOn.Concat(Tile.listaTilesOff).ToList())
         {
             if (t.stopped)
                 continue;
-            t.stopped = true;
-            if (t.tweenP != null)
-                UnityEngine.Object.DestroyImmediate(t.tweenP);
-            if (t.tweenR != null)
-                UnityEngine.Object.DestroyImmediate(t.tweenR);
             t.objeto.localPosition = t.posIni;
             t.objeto.localRotation = Quaternion.identity;
+            t.OnFinished();
         }
         Tile.RecuperarPosicionInicial();
-        if (uiMode == UIMode.Game)
-            NGUITools.SetActive(panelGame.gameObject, true);
-        nextUIMenu = null;
+        Tile.FinishTileMovement();
     }
 
     //Nueva partida del tipo actual, con las opciones guardadas; la anterior deja el tablero limpio

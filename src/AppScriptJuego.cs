@@ -41,6 +41,17 @@ public partial class AppScript
 
     #region MAQUINA DE ESTADOS
 
+    //Los toques sobre las fichas
+    void OnEnable()
+    {
+        LeanTouch.OnFingerTap += TocarFicha;
+    }
+
+    void OnDisable()
+    {
+        LeanTouch.OnFingerTap -= TocarFicha;
+    }
+
     public static void ControlJuego()
     {
         if (uiMode != UIMode.Game || partida == null)
@@ -50,10 +61,6 @@ public partial class AppScript
             ActualizarPantalla();
             if (partida.Acabada || partida.PlayersJuego.Count == 0)
                 return;
-
-            //Los toques sobre las fichas (se engancha una sola vez aunque se repita)
-            LeanTouch.OnFingerTap -= TocarFicha;
-            LeanTouch.OnFingerTap += TocarFicha;
 
             bool entrada = gameMode != estadoAnterior;
             if (entrada)
@@ -168,7 +175,6 @@ public partial class AppScript
         foreach (Player p in partida.PlayersJuego)
         {
             p.Empate = false;
-            p.RemoveDados();
         }
         NuevoAviso("SorteoGanador", partida.PlayersJuego[0].Color, partida.PlayersJuego[0].Nombre);
         partida.Turno = 0;
@@ -182,13 +188,13 @@ public partial class AppScript
     {
         for (int i = 0; i <= partida.PlayersJuego.Count && (partida.Turno >= partida.PlayersJuego.Count || partida.JugadorActual.HaGanado()); i++)
         {
-            if (partida.Turno < partida.PlayersJuego.Count)
-                partida.Turno++;
+            partida.Turno++;
             if (partida.Turno >= partida.PlayersJuego.Count)
                 partida.CambiarRonda();
         }
         Player pl = partida.JugadorActual;
         partida.lastGameMode = GameState.DecidirTurno;
+        //Fuera los dados del sorteo o del turno anterior
         foreach (Player p in partida.PlayersJuego)
         {
             p.RemoveDados();
@@ -262,18 +268,17 @@ public partial class AppScript
             pl.mueve = 0;
         }
 
-        List<int> quedan = new List<int>();
-        for (int i = 0; i < pl.UltimaTirada.Tiradas.Count; i++)
+        //Dados con los que alguna ficha puede moverse
+        List<Tirada> tiradas = pl.UltimaTirada.Tiradas;
+        List<int> quedan = Jugadas().Select(j => j.dado).Distinct().ToList();
+        for (int i = 0; i < tiradas.Count; i++)
         {
-            Tirada t = pl.UltimaTirada.Tiradas[i];
-            t.Permitida = !t.Procesada && pl.Fichas.Any(f => Camino(f, i) != null);
-            if (t.Permitida)
-                quedan.Add(i);
+            tiradas[i].Permitida = quedan.Contains(i);
         }
 
         if (quedan.Count == 0)
         {
-            if (!pl.UltimaTirada.Tiradas.Any(t => t.Procesada))
+            if (!tiradas.Any(t => t.Procesada))
                 NuevoAviso("SinMovimiento", pl.Color, pl.Nombre);
             if (pl.UltimaTirada.Repetir)
             {
@@ -378,8 +383,8 @@ public partial class AppScript
             pl.StatPartida.FichasComidas++;
             comida.Jugador.StatPartida.FichasPerdidas++;
             comida.Jugador.ActualizarProgreso();
-            partida.NuevoMensaje(new Mensaje(Localization.Get("Comido").Replace("{0}", comida.Jugador.Nombre), comida.Jugador.Color));
-            partida.NuevoMensaje(new Mensaje(Localization.Get("Comer").Replace("{0}", pl.Nombre), pl.Color));
+            NuevoAviso("Comido", comida.Jugador.Color, comida.Jugador.Nombre);
+            NuevoAviso("Comer", pl.Color, pl.Nombre);
             Sonido.sonarFX(tipoSonido.Muerte);
             pl.mueve = 20;
         }
@@ -413,7 +418,6 @@ public partial class AppScript
     static void CambioTurno()
     {
         partida.LimpiarHalosLineas();
-        partida.JugadorActual.RemoveDados();
         DeleteMark(1);
         DeleteMark(2);
         partida.Turno++;
@@ -488,16 +492,15 @@ public partial class AppScript
             foreach (Dado d in RollDie)
             {
                 Player p = partida.PlayerJuegoByColor(d.Color);
-                d.Valor = UnityEngine.Random.Range(1, 7);
-                p.Movimiento = d.Valor;
+                p.Movimiento = Utilidades.RandomInt(1, 7);
                 p.StatPartida.DadosTirados++;
-                NuevoAviso("SorteoTirada", p.Color, p.Nombre, d.Valor.ToString());
+                NuevoAviso("SorteoTirada", p.Color, p.Nombre, p.Movimiento.ToString());
             }
             EmpezarTirada(GameState.SorteoRoll);
         }
         else if (gameMode == GameState.TirarDados)
         {
-            AplicarTirada(UnityEngine.Random.Range(1, 7), partida.NumMaxDados == 2 ? UnityEngine.Random.Range(1, 7) : 0);
+            AplicarTirada(Utilidades.RandomInt(1, 7), partida.NumMaxDados == 2 ? Utilidades.RandomInt(1, 7) : 0);
         }
     }
 
@@ -506,12 +509,10 @@ public partial class AppScript
     {
         Player pl = partida.JugadorActual;
         pl.UltimaTirada = partida.NumMaxDados == 2 ? new TiradaDados(d1, d2) : new TiradaDados(d1);
-        for (int i = 0; i < pl.UltimaTirada.Tiradas.Count; i++)
+        foreach (Tirada t in pl.UltimaTirada.Tiradas)
         {
-            int v = pl.UltimaTirada.Tiradas[i].Valor;
-            pl.dados[i].Valor = v;
             pl.StatPartida.DadosTirados++;
-            if (v == 6)
+            if (t.Valor == 6)
                 pl.StatPartida.Seises++;
         }
         MenuGame.D6Score1.value = d1;
@@ -542,7 +543,7 @@ public partial class AppScript
             float t = Mathf.Clamp01(tiempoEstado / duracion);
             foreach (Dado d in RollDie)
             {
-                Vector3 origen = partida.Tab.Esquina(d.Color) + new Vector3(d.Id * 1.2f, 0f, 0f);
+                Vector3 origen = d.Origen;
                 d.prefab.transform.position = Vector3.Lerp(origen, origen * 0.45f, t) + Vector3.up * (2f * Mathf.Sin(t * Mathf.PI));
                 d.prefab.transform.rotation = Quaternion.Euler(t * 720f, t * 540f, 0f);
             }
@@ -702,7 +703,7 @@ public partial class AppScript
         if (jugadas.Count == 0)
             return null;
         if (partida.opciones.dificultad == Dificultad.Facil)
-            return jugadas[UnityEngine.Random.Range(0, jugadas.Count)];
+            return jugadas[Utilidades.RandomInt(0, jugadas.Count)];
         return jugadas.OrderByDescending(j => Valorar(j)).First();
     }
 

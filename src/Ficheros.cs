@@ -14,15 +14,9 @@ public static class Ficheros
         if (partida == null)
             return string.Empty;
 
-        JObject opciones = new JObject {
-            { "tipoTablero", (int)partida.tipoTablero },
-            { "numDados", (int)partida.opciones.numDados },
-            { "fichaSalida", (int)partida.opciones.fichaSalida },
-            { "dificultad", (int)partida.opciones.dificultad },
-            { "contar6", partida.opciones.contar6 },
-            { "barrerasBlancas", partida.opciones.barrerasBlancas },
-            { "barrerasMulti", partida.opciones.barrerasMulti }
-        };
+        //El tablero es el de la partida, aunque después se haya cambiado en las opciones
+        JObject opciones = JObject.FromObject(partida.opciones);
+        opciones["tipoTablero"] = (int)partida.tipoTablero;
 
         JArray players = new JArray();
         foreach (Player pl in partida.Players)
@@ -79,15 +73,8 @@ public static class Ficheros
         Partida anterior = AppScript.partidaNormal;
         Partida partida = new Partida();
 
-        JObject opciones = (JObject)json["opciones"];
-        partida.tipoTablero = (TipoTablero)(int)opciones["tipoTablero"];
-        partida.opciones.tipoTablero = partida.tipoTablero;
-        partida.opciones.numDados = (NumDados)(int)opciones["numDados"];
-        partida.opciones.fichaSalida = (FichaSalida)(int)opciones["fichaSalida"];
-        partida.opciones.dificultad = (Dificultad)(int)opciones["dificultad"];
-        partida.opciones.contar6 = (bool)opciones["contar6"];
-        partida.opciones.barrerasBlancas = (bool)opciones["barrerasBlancas"];
-        partida.opciones.barrerasMulti = (bool)opciones["barrerasMulti"];
+        partida.opciones = json["opciones"].ToObject<OpcionesPartida>();
+        partida.tipoTablero = partida.opciones.tipoTablero;
         partida.Tab = partida.tipoTablero == TipoTablero.sencillo ? AppScript.tableroP4 : AppScript.tableroP6;
 
         foreach (JObject jp in (JArray)json["players"])

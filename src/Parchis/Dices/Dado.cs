@@ -9,7 +9,6 @@ namespace Parchis.Dices
     {
         public int Id;
         public ColorJuego Color;
-        public int Valor;
         private GameObject objeto;
 
         public Dado(int id, ColorJuego color)
@@ -31,6 +30,12 @@ namespace Parchis.Dices
                 }
                 return objeto;
             }
+        }
+
+        //Sitio del dado fuera del tablero, del lado de su color
+        public Vector3 Origen
+        {
+            get { return AppScript.partida.Tab.Esquina(Color) + new Vector3(Id * 1.2f, 0f, 0f); }
         }
 
         public void Destruir()

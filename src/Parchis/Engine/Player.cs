@@ -108,7 +108,7 @@ namespace Parchis.Engine
             {
                 if (!AppScript.RollDie.Contains(dados[j]))
                     AppScript.RollDie.Add(dados[j]);
-                dados[j].prefab.transform.position = AppScript.partida.Tab.Esquina(Color) + new Vector3(j * 1.2f, 0f, 0f);
+                dados[j].prefab.transform.position = dados[j].Origen;
                 dados[j].prefab.SetActive(true);
             }
         }
@@ -151,8 +151,6 @@ namespace Parchis.Engine
 
         public void DestruirPrefabs()
         {
-            DestruirHalos();
-            DestruirLineas();
             foreach (Ficha f in Fichas)
             {
                 f.Destruir();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Newtonsoft.Json;
 
@@ -9,7 +10,7 @@ namespace Parchis.Engine
     public partial class Player
     {
         public Estadistica StatPartida = new Estadistica();
-        public Estadistica StatTotal = new Estadistica();
+        public Estadistica StatTotal;
         //Clave de PlayerPrefs de las estadisticas totales: una por asiento y otra para el jugador online
         private string claveStat;
         //Totales por clave: los jugadores de la misma clave (partida normal y online) comparten el objeto
@@ -18,16 +19,12 @@ namespace Parchis.Engine
         private Estadistica statSumadaDe;
         private Estadistica statSumada;
 
-        //Empieza las estadisticas de la partida y carga las totales
+        //Carga las estadisticas totales, compartidas por los jugadores de la misma clave
         public void CargarEstadisticas()
         {
             claveStat = Tipo == TipoPlayer.Online ? "StatTotalOnline" : "StatTotal" + Id;
-            StatPartida = new Estadistica();
             if (!totales.TryGetValue(claveStat, out StatTotal))
-            {
-                StatTotal = new Estadistica();
-                totales[claveStat] = StatTotal;
-            }
+                totales[claveStat] = StatTotal = new Estadistica();
             //Lo guardado es lo ultimo: todo cambio de los totales se guarda al hacerlo
             try
             {
@@ -42,17 +39,10 @@ namespace Parchis.Engine
         //Porcentaje del recorrido hecho por las cuatro fichas: en casa nada, en la meta el trayecto entero
         public void ActualizarProgreso()
         {
-            if (trayecto == null || trayecto.Count == 0 || Fichas.Count == 0)
+            if (trayecto.Count == 0)
                 return;
 
-            float hecho = 0;
-            foreach (Ficha f in Fichas)
-            {
-                if (metas != null && metas.Contains(f.Cas))
-                    hecho += trayecto.Count;
-                else
-                    hecho += trayecto.IndexOf(f.Cas) + 1;
-            }
+            float hecho = Fichas.Sum(f => f.EnMeta ? trayecto.Count : trayecto.IndexOf(f.Cas) + 1);
             StatPartida.Progreso = hecho * 100f / (trayecto.Count * Fichas.Count);
 
             //Apuntamos en que puesto ha llegado; el primero gana la partida

@@ -13,7 +13,7 @@ namespace Parchis.Engine
     public class Tablero
     {
         public List<Casilla> Casillas = new List<Casilla>();
-        public float Radio;
+        private float radio;
         private int n;
         private Dictionary<ColorJuego, List<Casilla>> pasillos = new Dictionary<ColorJuego, List<Casilla>>();
         private Dictionary<ColorJuego, List<Casilla>> casas = new Dictionary<ColorJuego, List<Casilla>>();
@@ -23,7 +23,7 @@ namespace Parchis.Engine
         {
             int jugadores = (tipo == TipoTablero.sencillo) ? 4 : 6;
             n = 17 * jugadores;
-            Radio = n * 0.16f;
+            radio = n * 0.16f;
 
             for (int i = 1; i <= n; i++)
             {
@@ -34,7 +34,7 @@ namespace Parchis.Engine
                 else if (r == 12 || r == 0)
                     t = TipoCasilla.Seguro;
                 Vector3 d = Direccion(i);
-                Casillas.Add(new Casilla(i, t, d * (Radio - 0.25f), d * (Radio + 0.25f)));
+                Casillas.Add(new Casilla(i, t, d * (radio - 0.25f), d * (radio + 0.25f)));
             }
 
             for (int c = 0; c < jugadores; c++)
@@ -43,11 +43,11 @@ namespace Parchis.Engine
                 //Pasillo hacia el centro desde la casilla de entrada
                 Vector3 d = Direccion(c == 0 ? n : 17 * c);
                 Vector3 lado = new Vector3(-d.z, 0f, d.x) * 0.25f;
-                float paso = (Radio - 2f) / 8f;
+                float paso = (radio - 2f) / 8f;
                 List<Casilla> pasillo = new List<Casilla>();
                 for (int i = 1; i <= 8; i++)
                 {
-                    Vector3 p = d * (Radio - paso * i);
+                    Vector3 p = d * (radio - paso * i);
                     pasillo.Add(new Casilla(200 + 10 * c + i, i == 8 ? TipoCasilla.Meta : TipoCasilla.Pasillo, p - lado, p + lado));
                 }
                 pasillos[color] = pasillo;
@@ -61,7 +61,7 @@ namespace Parchis.Engine
                 {
                     float a = (i % 2 == 0) ? -0.5f : 0.5f;
                     float b = (i < 2) ? -0.5f : 0.5f;
-                    Vector3 pc = s * (Radio + 2.5f + b) + ls * a;
+                    Vector3 pc = s * (radio + 2.5f + b) + ls * a;
                     Vector3 pm = d * (1.2f + b * 0.6f) + lado * a * 2.4f;
                     lcasas.Add(new Casilla(301 + 10 * c + i, TipoCasilla.Casa, pc, pc));
                     lmetas.Add(new Casilla(401 + 10 * c + i, TipoCasilla.Meta, pm, pm));
@@ -109,7 +109,7 @@ namespace Parchis.Engine
         //Punto fuera del tablero del lado de un color (dados y camara)
         public Vector3 Esquina(ColorJuego color)
         {
-            return Direccion(5 + 17 * (int)color) * (Radio + 5f);
+            return Direccion(5 + 17 * (int)color) * (radio + 5f);
         }
     }
 }
