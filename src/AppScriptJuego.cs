@@ -432,6 +432,8 @@ public partial class AppScript
     //Un jugador ha metido sus cuatro fichas: se avisa si quedan humanos, si no se acaba la partida
     static void JugadorAcaba(Player pl)
     {
+        //El marcador con su última ficha en la meta, antes del diálogo
+        ActualizarPantalla();
         NuevoAviso("HaAcabado", pl.Color, pl.Nombre);
         Sonido.sonarFX(tipoSonido.Victory);
         if (!partida.quedanHumanosPorAcabar() || partida.JugadoresHanAcabado() >= partida.PlayersJuego.Count - 1)

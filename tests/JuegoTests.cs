@@ -49,6 +49,9 @@ public class JuegoTests
         Player primero = partida.PlayersJuego.Single(p => p.StatPartida.Puesto == 1);
         Assert.Equal(primero == humano ? MsgMode.PartidaGanada : MsgMode.PartidaPerdida, AppScript.menuMensaje.modo);
         Assert.Contains(Localization.Get(primero == humano ? "MsgPartidaGanada" : "MsgPartidaPerdida").Replace("{0}", primero.Nombre), Mundo.Correr("show"));
+        //El marcador de quien ha acabado, también el último, dice 4/4
+        foreach (Player p in partida.PlayersJuego.Where(p => p.HaGanado()))
+            Assert.Contains("100% 4/4", Mundo.Correr("show Hud" + p.Color + "Datos"));
         //Su aceptar muestra el anuncio y vuelve al menú principal
         int anuncios = Intersitial.Singleton.anunciosMostrados;
         Mundo.Correr("click btnMsgAceptarSolo MenuMsg", "frames 100");
@@ -69,6 +72,8 @@ public class JuegoTests
         Assert.Same(pl.trayecto[0], pl.Fichas[1].Cas);
         Assert.Equal(PosicionFicha.Segunda, pl.Fichas[1].PosFicha);
         Assert.Contains(pl.Nombre + " takes a piece out", Mundo.Correr("show lblGameConsola"));
+        //El dado usado sigue marcado aunque se elija el otro
+        Assert.Contains("sprite: Dado5Off", Mundo.Correr("show D6Score1"));
         //Con la salida llena de fichas propias el otro 5 no saca otra: el toque suena BadTouch y no cambia nada
         string fichas = pl.SerializarFichas();
         int sonados = AudioSource.Sonados.Count;

@@ -6,6 +6,8 @@ namespace Parchis.Dices
     public class Die_d6 : MonoBehaviour
     {
         private int valor = 1;
+        //Usado hasta la siguiente tirada
+        private bool usado;
 
         public int value
         {
@@ -13,6 +15,7 @@ namespace Parchis.Dices
             set
             {
                 valor = value;
+                usado = false;
                 Pintar(string.Empty);
             }
         }
@@ -24,11 +27,12 @@ namespace Parchis.Dices
 
         public void unSelectButton()
         {
-            Pintar(string.Empty);
+            Pintar(usado ? "Off" : string.Empty);
         }
 
         public void Usado()
         {
+            usado = true;
             Pintar("Off");
         }
 
