@@ -889,7 +889,8 @@ public partial class AppScript
         Transform cam = Camera.main.transform;
         float giro = (float)(Math.Atan2(-lado.x, -lado.z) * 180.0 / Math.PI);
         cam.position = Vector3.Lerp(cam.position, destino, Time.deltaTime * 4f);
-        cam.rotation = Quaternion.Slerp(cam.rotation, Quaternion.Euler(70f, giro, 0f), Time.deltaTime * 4f);
+        //Sólo gira, sin inclinarse: el arrastre (CameraMove) va por los ejes de la cámara y así no cambia la altura
+        cam.rotation = Quaternion.Slerp(cam.rotation, Quaternion.Euler(0f, giro, 0f), Time.deltaTime * 4f);
     }
 
     #endregion

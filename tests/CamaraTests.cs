@@ -15,6 +15,10 @@ public class CamaraTests
         Assert.Equal(antes.y, despues.y, 3);
         Assert.Equal(antes.x + 0.1f, despues.x, 3);
         Assert.Equal(antes.z + 0.05f, despues.z, 3);
+        //Con la cámara que gira hacia el jugador del turno, tampoco sube ni baja
+        AppScript.opciones.moveCamera = CameraMovement.Jugador;
+        Mundo.Correr("click tileGameRoll MenuGame", "frames 100", "drag 0 1000");
+        Assert.Equal(antes.y, Camera.main.transform.position.y, 3);
         float fov = Camera.main.fieldOfView;
         Mundo.Correr("pinch 80");
         Assert.True(Camera.main.fieldOfView < fov);
