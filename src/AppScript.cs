@@ -149,6 +149,9 @@ public partial class AppScript : MonoBehaviour
         Colgar(menuPlayers.transform, "Player5", "Player6");
         for (int i = 5; i <= 6; i++)
             Colgar(GameObject.Find("Player" + i).transform, "imgPlayer" + i, "imgColor" + i, "txtPlayer" + i, "subColor" + i, "subTipo" + i, "btnTipoPlayer" + i, "btnColorPlayer" + i);
+        //El resumen de la partida guardada se oculta con su tile
+        Colgar(menuMain.transform, "tileMainContinuar");
+        Colgar(GameObject.Find("tileMainContinuar").transform, "txtMainTablero", "txtMainDados", "txtMainDificultad", "txtMainProgreso", "BarraMainProgreso");
         Colgar(menuGameOptions.transform, "tileDificultad");
         Colgar(GameObject.Find("tileDificultad").transform, "txtDificultad", "imgDificultad");
         //Las páginas de estadísticas
@@ -165,6 +168,8 @@ public partial class AppScript : MonoBehaviour
         barraMenu = GameObject.Find("BarraMenu").GetComponent<BarraMenu>();
         //Con btnAtras ya puesto, su Start no busca el resto de la barra
         barraMenu.CargarComponentes();
+        //Los fondos no cuelgan de la barra del título: se ven sin ella (splash, idioma)
+        Colgar(transform, "Background", "BackgroundTex");
         barraTitulo = GameObject.Find("BarraTitulo").GetComponent<BarraTitulo>();
         GameObject.Find("AtlasSwitch").GetComponent<AtlasSwitch>();
 
@@ -311,6 +316,8 @@ public partial class AppScript : MonoBehaviour
         uiMode = mode;
         if (reset || mode == UIMode.Main)
             uiModeList.Clear();
+        //Un diálogo contestado no se vuelve a ver al ir atrás
+        uiModeList.Remove(UIMode.Msg);
         uiModeList.Add(mode);
         appMode = mode == UIMode.Game ? AppMode.Game : AppMode.Menu;
 
@@ -365,6 +372,9 @@ public partial class AppScript : MonoBehaviour
                 break;
             case UIMode.About:
                 menuAbout.CargarPantalla();
+                break;
+            case UIMode.Help:
+                menuHelp.EstablecerAyuda();
                 break;
             case UIMode.Stats:
                 menuStats.CargarPantalla();

@@ -7,8 +7,11 @@ public class ArranqueTests
     {
         string datos = Mundo.Nuevo();
         Assert.Contains("uiMode: Language", Mundo.Correr("frames 5", "show"));
+        //El fondo del splash se ve sin la barra del título
+        Assert.Contains("BackgroundTex active: True", Mundo.Correr("show BackgroundTex"));
         Mundo.Correr("click btnAceptarIdioma MenuIdioma", "frames 40");
         Assert.Equal(UIMode.Splash, AppScript.uiMode);
+        Assert.Contains("BackgroundTex active: True", Mundo.Correr("show BackgroundTex"));
         string pantalla = Mundo.Correr("click btnStart MenuSplash", "frames 60", "show");
         Assert.Contains("uiMode: Msg", pantalla);
         Assert.Contains("Thank", pantalla);

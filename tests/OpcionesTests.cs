@@ -25,6 +25,9 @@ public class OpcionesTests
         Assert.Equal("Spanish", PlayerPrefs.GetString("Idioma"));
         Assert.Contains("lblTitle: Options", antes);
         Assert.DoesNotContain("lblTitle: Options", despues);
+        //La ayuda se abre en el idioma elegido
+        Assert.Contains("titAyuda: " + Localization.Get("HelpTitle0"), Mundo.Correr("click btnHelp BarraMenu ButtonClickHandler", "frames 100", "show"));
+        Mundo.Correr("click btnAtras BarraMenu ButtonClickHandler", "frames 100");
         //Un idioma que el csv no tiene se guarda, pero no se aplica
         Mundo.Correr("click tileOptionsIdioma MenuOptions", "frames 60", "click btnDerecha MenuIdioma", "click btnDerecha MenuIdioma");
         Assert.Equal("German", PlayerPrefs.GetString("Idioma"));
