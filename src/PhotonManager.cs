@@ -49,6 +49,9 @@ public class PhotonManager : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(AppScript.OnlinePlayer.Nombre))
             PhotonNetwork.playerName = AppScript.OnlinePlayer.Nombre;
+        //Un nombre borrado juega como invitado, como quien nunca lo puso
+        else if (!PhotonNetwork.playerName.StartsWith("Guest"))
+            PhotonNetwork.playerName = "Guest" + Utilidades.RandomInt(0, 999).ToString("D4");
         return PhotonNetwork.playerName;
     }
 

@@ -63,6 +63,9 @@ public class TurnManager : MonoBehaviour
             if (modoAnterior == GameState.TirarDados && partida.isHuman)
                 cuentaAtras.Enable();
         }
+        //Quien se sienta con la tirada del Bot ya hecha elige con el reloj en marcha
+        if (AppScript.gameMode == GameState.ElegirFicha && partida.isHuman && !cuentaAtras.habilitado)
+            cuentaAtras.Enable();
         //Se acabó el reloj sin que el humano tirase: se tira por él y el reloj sigue hasta que mueva
         if (AppScript.gameMode == GameState.TirarDados && partida.isHuman && !cuentaAtras.habilitado && !AppScript.isRolling)
         {
@@ -210,6 +213,9 @@ public class TurnManager : MonoBehaviour
             {
                 partida.SetCheckedStatus(estado);
             }
+            //El progreso de las fichas que se han colocado
+            foreach (Player pl in partida.Players)
+                pl.ActualizarProgreso();
         }
         //El turno empieza de nuevo; el sorteo lo hace el master y los demás esperan
         if (espera)
