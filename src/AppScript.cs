@@ -321,6 +321,8 @@ public partial class AppScript : MonoBehaviour
         uiModeList.Add(mode);
         appMode = mode == UIMode.Game ? AppMode.Game : AppMode.Menu;
 
+        //El mensaje de la pantalla anterior no pasa a la nueva
+        barraMenu.BorrarMensaje();
         barraMenu.ActualizarEstado();
         barraTitulo.ActualizarEstado();
         //La pantalla se carga antes de entrar, así sólo se mueven los tiles que quedan visibles

@@ -104,4 +104,13 @@ public class OnlineTests
             Mundo.Correr("frames 1");
         Assert.NotEqual(pl, AppScript.partida.JugadorActual);
     }
+
+    [Fact]
+    public void SinSalasUnirseAvisaEnLaPantallaOnline()
+    {
+        Mundo.Menu();
+        string pantalla = Mundo.Correr("click tileMainOnline MenuMain", "frames 100", "click tileOLJoinRoom MenuOnLine", "frames 200", "show");
+        Assert.Contains("uiMode: OnLine", pantalla);
+        Assert.Contains("lblInfo: " + Localization.Get("ErrJoinRoom"), pantalla);
+    }
 }

@@ -54,9 +54,11 @@ public class PreparacionTests
         Mundo.Correr("click tileMainNueva MenuMain", "frames 60", "click btnMsgAceptar MenuMsg", "frames 100");
         Assert.Equal(UIMode.GameOptions, AppScript.uiMode);
         Assert.False(AppScript.partida.Comenzada);
-        //Atrás va al menú principal, no al diálogo contestado, y el resumen de Continuar se oculta con su tile
+        //Atrás va al menú principal, no al diálogo contestado; el resumen de Continuar se oculta con su tile
+        //y el aviso de la barra no pasa al menú
         string menu = Mundo.Correr("click btnAtras BarraMenu ButtonClickHandler", "frames 100", "show");
         Assert.Contains("uiMode: Main", menu);
         Assert.DoesNotContain("txtMainTablero", menu);
+        Assert.DoesNotContain("lblInfo", menu);
     }
 }
