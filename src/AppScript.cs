@@ -353,8 +353,6 @@ public partial class AppScript : MonoBehaviour
                 menuMain.CargarPantalla();
                 break;
             case UIMode.GameOptions:
-                //La copia de trabajo es la de la partida antes de dibujar
-                menuGameOptions.opcionesActuales = partida.opciones;
                 menuGameOptions.CargarPantalla(true);
                 break;
             case UIMode.Players:

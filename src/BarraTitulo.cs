@@ -74,7 +74,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     // High quality hides the texture, leaving the sprite background; low quality
-                    // shows both.
+                    // shows both, the texture back on the default background after the splash.
                     if (AppScript.opciones.HighQuality)
                     {
                         NGUITools.SetActive(backgroundTex.gameObject, false);
@@ -82,6 +82,7 @@ public class BarraTitulo : MonoBehaviour
                     else
                     {
                         NGUITools.SetActive(backgroundTex.gameObject, true);
+                        backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
                     }
                         
                     NGUITools.SetActive(background.gameObject, true);
@@ -98,6 +99,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
+                    backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
                 }
                 break;
             // Every other mode shows the bar and sprite background, plus the texture in low
@@ -112,6 +114,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
+                    backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
                 }
                 break;
         }

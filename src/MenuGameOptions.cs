@@ -116,6 +116,12 @@ public class MenuGameOptions : MonoBehaviour {
     public void CargarPantalla(bool PrimeraVez)
     {
         NGUITools.SetActive(panelOptions, true); 
+        // The working copy is settled first, so every label below, difficulty included, shows it.
+        if (PrimeraVez)
+            opcionesActuales = AppScript.partida.opciones;
+        else
+            OpcionesToPartida();
+
         if (AppScript.tipoPartida == TipoPartida.Normal)
         {
             lblGOTipoPartida.text = Localization.Get("PartidaNormal");
@@ -133,13 +139,6 @@ public class MenuGameOptions : MonoBehaviour {
             NGUITools.SetActive(tilePlayers, false);
             NGUITools.SetActive(tileDificultad, false);
         }
-
-        // This must run after the type-specific block above, so on first load the difficulty text
-        // reflects the working copy from before it was replaced.
-        if (PrimeraVez)
-            opcionesActuales = AppScript.partida.opciones;
-        else
-            OpcionesToPartida();
 
         txtBarrerasBlancas.text = Localization.Get(opcionesActuales.barrerasBlancas ? "On" : "Off");
         imgBarrerasBlancas.spriteName = "BarrerasBlancas" + (opcionesActuales.barrerasBlancas ? "1" : "0");

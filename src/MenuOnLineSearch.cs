@@ -127,12 +127,12 @@ public class MenuOnLineSearch : MonoBehaviour
 
 		listaRooms.ResetPosition();					// deja la lista hacia arriba
 
-		// Default top row position when the list has no children: five 50-unit rows give 250, half
-		// is 125, minus 5 is 120.
+		// Default top row position when the list has no children (the list's own transform comes
+		// first): five 50-unit rows give 250, half is 125, minus 5 is 120.
 		float posicionInicial = 120f;				//  5 * 50 = 250 / 2 = 125 - 5 = 120
 		Transform[] hijos = goListaRooms.GetComponentsInChildren<Transform>();
-		if (hijos.Count() > 0) {
-			posicionInicial = hijos[0].localPosition.y;
+		if (hijos.Count() > 1) {
+			posicionInicial = hijos[1].localPosition.y;
 		}
 
 		int conta = 0;
@@ -216,9 +216,8 @@ public class MenuOnLineSearch : MonoBehaviour
 	
 	public void RoomClick() 
 	{
-		// Replace removes every "Room" occurrence, not just the prefix, so a room name containing
-		// "Room" maps to a different name.
-		string nomRoom = UIButton.current.name.Replace("Room",string.Empty);
+		// Only the "Room" prefix that CargarListaRooms puts on the row is taken off.
+		string nomRoom = UIButton.current.name.Substring(4);
 
 		try {
 			if (!string.IsNullOrEmpty(nomRoom)) {

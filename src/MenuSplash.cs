@@ -73,9 +73,8 @@ public class MenuSplash : MonoBehaviour {
 		// the delay ends.
 		if (pressed ) {
 			StopTween();
-			// Adds the fixed physics step rather than the frame time, so the one-second wait is
-			// counted in fixed steps per frame and depends on frame rate.
-			timeLapsed+= Time.fixedDeltaTime;
+			// Adds the frame time, so the wait is one second whatever the frame rate.
+			timeLapsed+= Time.deltaTime;
 			if(timeLapsed>=1){
 				pressed = false;
 				// The thank-you message is shown only on the first run; the flag is cleared here

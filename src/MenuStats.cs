@@ -293,8 +293,8 @@ public class MenuStats : MonoBehaviour {
 		
 			if (AppScript.partida.Ronda > 0) {
 				// Spreads the rounds across x from -1 to 1. With Ronda 5, incX is 2/4 = 0.5, so
-				// rounds 0 to 4 sit at -1, -0.5, 0, 0.5 and 1.
-				float incX = (graficaPosX2 - graficaPosX1)/(AppScript.partida.Ronda-1);
+				// rounds 0 to 4 sit at -1, -0.5, 0, 0.5 and 1; with Ronda 1 round 0 sits at -1.
+				float incX = (graficaPosX2 - graficaPosX1)/Math.Max(1, AppScript.partida.Ronda-1);
 				int i = 0;
 				foreach (Player p in AppScript.partida.Players) {
 					LineRenderer linea = GetLinea (i);
@@ -336,11 +336,10 @@ public class MenuStats : MonoBehaviour {
 			// 24; under 10 rounds div becomes 1 and every round is labelled.
 			int div = AppScript.partida.Ronda/10;
 			if(div==0)div = 1;
-			// The division is done in integers before conversion to float. Ronda 7 gives 64, so
-			// the label for round 7 sits at 448 rather than 450. Ronda 0 would throw, which the
-			// caller's Ronda > 0 check prevents.
-			float elSpeed = graficaWidth/AppScript.partida.Ronda;
-			for(int c = 0; c<= AppScript.partida.Ronda;c++){
+			// Labels rounds 0 to Ronda-1, spaced as the line's points. Ronda 7 gives 75, so the
+			// label for round 6 sits at 450.
+			float elSpeed = (float)graficaWidth/Math.Max(1, AppScript.partida.Ronda-1);
+			for(int c = 0; c< AppScript.partida.Ronda;c++){
 				if(c%div==0){
 					GameObject goItem = NGUITools.AddChild (pnlStatsGraficaLabels, labelPrefab);
 					UILabel item = goItem.GetComponent<UILabel>();

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class ArranqueTests
@@ -9,6 +10,8 @@ public class ArranqueTests
         Assert.Contains("uiMode: Language", Mundo.Correr("frames 5", "show"));
         //El fondo del splash se ve sin la barra del título
         Assert.Contains("BackgroundTex active: True", Mundo.Correr("show BackgroundTex"));
+        //En calidad baja el fondo de textura se ve tras el splash
+        AppScript.opciones.HighQuality = false;
         Mundo.Correr("click btnAceptarIdioma MenuIdioma", "frames 40");
         Assert.Equal(UIMode.Splash, AppScript.uiMode);
         Assert.Contains("BackgroundTex active: True", Mundo.Correr("show BackgroundTex"));
@@ -16,6 +19,7 @@ public class ArranqueTests
         Assert.Contains("uiMode: Msg", pantalla);
         Assert.Contains("Thank", pantalla);
         Assert.Contains("uiMode: Main", Mundo.Correr("click btnMsgAceptarSolo MenuMsg", "frames 60", "show"));
+        Assert.Equal("Fondo1", GameObject.Find("BackgroundTex").GetComponent<UITexture>().mainTexture.name);
 
         //Segundo arranque: splash y luego el menú principal
         Mundo.Nuevo(datos);

@@ -21,6 +21,12 @@ public class GuardadoTests
         string menu = Mundo.Correr("click btnStart MenuSplash", "frames 100", "show");
         Assert.Contains("uiMode: Main", menu);
         Assert.Contains("txtMainTablero: 4", menu);
+        //Su gráfica, vista dos veces, no repite las etiquetas de las rondas
+        Mundo.Correr("click tileMainStats MenuMain", "frames 100", "click btnDerecha MenuStats", "click btnDerecha MenuStats", "frames 60");
+        string[] rondas = Mundo.Correr("click btnIzquierda MenuStats", "click btnDerecha MenuStats", "frames 60", "show").Split('\n').Where(l => l.StartsWith("labelPrefab")).ToArray();
+        Assert.NotEmpty(rondas);
+        Assert.Equal(rondas.Distinct().Count(), rondas.Length);
+        Mundo.Correr("click btnAtras BarraMenu ButtonClickHandler", "frames 100");
         Mundo.Correr("click tileMainContinuar MenuMain", "frames 100");
         Assert.Equal(UIMode.Game, AppScript.uiMode);
         Assert.Equal(antes, Estado(AppScript.partida));

@@ -47,7 +47,8 @@ public class OnlineTests
     [Fact]
     public void BuscadorFiltraYSeUneAUnaSalaPorNombre()
     {
-        Player yo = SalaNueva("Luis");
+        //Un nombre con "Room", como el prefijo de las filas de la lista
+        Player yo = SalaNueva("Roomie");
         string sala = PhotonNetwork.room.name;
         yo.Fichas[1].Cas = yo.trayecto[30];
         yo.ActualizarProgreso();
@@ -62,8 +63,11 @@ public class OnlineTests
         Assert.Contains("lblNombre: " + sala, Mundo.Correr("show"));
         GameObject.Find("txtNombreRoom").GetComponent<UIInput>().value = "Otra";
         Assert.DoesNotContain("lblNombre: " + sala, Mundo.Correr("click tileRoomSearch MenuOnLineSearch", "frames 5", "show"));
-        GameObject.Find("txtNombreRoom").GetComponent<UIInput>().value = "Luis";
-        Mundo.Correr("click tileRoomSearch MenuOnLineSearch", "frames 5", "click Room" + sala + " MenuOnLineSearch RoomClick", "frames 5");
+        GameObject.Find("txtNombreRoom").GetComponent<UIInput>().value = "Roomie";
+        Mundo.Correr("click tileRoomSearch MenuOnLineSearch", "frames 5");
+        //La primera fila va arriba de la lista
+        Assert.Equal(120f, GameObject.Find("Room" + sala).transform.localPosition.y);
+        Mundo.Correr("click Room" + sala + " MenuOnLineSearch RoomClick", "frames 5");
         Assert.Contains(Localization.Get("Disponible"), Mundo.Correr("show"));
         Mundo.Correr("click tileJoinGame MenuOnLineSearch");
         for (int i = 0; i < 300 && AppScript.partida.Ronda == 0; i++)

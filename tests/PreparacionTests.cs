@@ -6,8 +6,8 @@ public class PreparacionTests
     [Fact]
     public void OpcionesJugadoresYAdelanteAbrenLaPartida()
     {
-        Mundo.Menu();
-        Mundo.Correr("click tileMainNueva MenuMain", "frames 100", "click tileNumDados MenuGameOptions", "click tileBarrerasBlancas MenuGameOptions",
+        string datos = Mundo.Menu();
+        Mundo.Correr("click tileMainNueva MenuMain", "frames 100", "click tileNumDados MenuGameOptions", "click tileBarrerasBlancas MenuGameOptions", "click tileDificultad MenuGameOptions",
             "click tileGamePlayers MenuGameOptions", "frames 100", "click btnTipoPlayer3 MenuPlayers",
             "input txtPlayer1 MenuPlayers MyChangeFunction1 Ana", "click btnColorPlayer2 MenuPlayers",
             "click btnAtras BarraMenu ButtonClickHandler", "frames 100", "click btnAdelante BarraMenu ButtonClickHandler");
@@ -23,6 +23,11 @@ public class PreparacionTests
         //Asiento 3 en No, asientos 5 y 6 fuera del tablero de cuatro; el color repetido se reasigna, en orden de color
         Assert.Equal(new[] { ColorJuego.Verde, ColorJuego.Amarillo, ColorJuego.Rojo }, AppScript.partida.PlayersJuego.ConvertAll(p => p.Color).ToArray());
         Assert.Equal(TipoPlayer.No, AppScript.partida.Players[4].Tipo);
+        //Tras reiniciar, las opciones muestran la dificultad de la partida guardada
+        Mundo.Nuevo(datos);
+        string opciones = Mundo.Correr("click btnStart MenuSplash", "frames 60", "click tileMainNueva MenuMain", "frames 100", "show");
+        Assert.Contains("txtDificultad: " + Localization.Get("Dificultad" + (int)AppScript.partida.opciones.dificultad), opciones);
+        Assert.NotEqual(new OpcionesPartida().dificultad, AppScript.partida.opciones.dificultad);
     }
 
     [Fact]

@@ -490,7 +490,7 @@ namespace Parchis.Engine
                             if (JugadorActual.mueve == 20 && ficha.CasTo.Ocupada())
                             {
                                 //COMER
-                                Ficha fichaCome = ficha.Cas.getFichaPos1();
+                                Ficha fichaCome = ficha.CasTo.getFichaPos1();
                                 if (fichaCome.Jugador.Color != ficha.Jugador.Color)
                                 {
                                     fichaCome.Cas = fichaCome.Jugador.casas[fichaCome.Id - 1];

@@ -95,13 +95,13 @@ namespace Parchis.Menus {
 			case TileFadeType.RotateLeft:
 			case TileFadeType.RotateRight:
 				if(this.entrante){
-					// The z offset is taken from posIni.x. With posIni (200,50,0) and RotateLeft,
-					// the point is (1000,50,-800).
-					this.tweenP.from = new Vector3(tipo == TileFadeType.RotateLeft ? 1000 : -1000, posIni.y, posIni.x - 1000);
+					// The z offset is taken from posIni.z. With posIni (200,50,0) and RotateLeft,
+					// the point is (1000,50,-1000).
+					this.tweenP.from = new Vector3(tipo == TileFadeType.RotateLeft ? 1000 : -1000, posIni.y, posIni.z - 1000);
 					this.tweenP.to = posIni; 
 				}else{
 					this.tweenP.from = posIni; 
-					this.tweenP.to = new Vector3(tipo == TileFadeType.RotateLeft ? 1000 : -1000, posIni.y, posIni.x - 1000);
+					this.tweenP.to = new Vector3(tipo == TileFadeType.RotateLeft ? 1000 : -1000, posIni.y, posIni.z - 1000);
 				}
 				
 				
