@@ -51,8 +51,8 @@ public class BarraTitulo : MonoBehaviour
                 NGUITools.SetActive(backgroundTex.gameObject, true);
                 NGUITools.SetActive(barra, false);
                 // Splash always shows the splash texture, whatever the quality setting.
-                t = Resources.Load("Fondos/Splash") as Texture;
-                backgroundTex.mainTexture = t;
+                // The splash art does not replace t, the default background loaded once.
+                backgroundTex.mainTexture = Resources.Load("Fondos/Splash") as Texture;
                 break;
             case UIMode.Game:
                 NGUITools.SetActive(barra, false);
@@ -68,8 +68,7 @@ public class BarraTitulo : MonoBehaviour
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
                     NGUITools.SetActive(background.gameObject, false);
-                    t = Resources.Load("Fondos/Splash") as Texture;
-                    backgroundTex.mainTexture = t;
+                    backgroundTex.mainTexture = Resources.Load("Fondos/Splash") as Texture;
                 }
                 else
                 {
@@ -82,7 +81,7 @@ public class BarraTitulo : MonoBehaviour
                     else
                     {
                         NGUITools.SetActive(backgroundTex.gameObject, true);
-                        backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
+                        backgroundTex.mainTexture = t;
                     }
                         
                     NGUITools.SetActive(background.gameObject, true);
@@ -99,7 +98,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
-                    backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
+                    backgroundTex.mainTexture = t;
                 }
                 break;
             // Every other mode shows the bar and sprite background, plus the texture in low
@@ -114,7 +113,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
-                    backgroundTex.mainTexture = Resources.Load("Fondos/Fondo1") as Texture;
+                    backgroundTex.mainTexture = t;
                 }
                 break;
         }
