@@ -74,13 +74,12 @@ namespace Parchis.Menus {
 			case TileFadeType.MoveLeft:
 			case TileFadeType.MoveRight:
 				if(this.entrante){
-					// The sign depends on the numeric value 0, not on the case label. With posIni
-					// (200,50,0) and value 0, from is (-800,50,0).
-					this.tweenP.from = posIni - new Vector3(((int)tipo == 0 ? 1000 : -1000), 0f, 0f);
+					// With posIni (200,50,0) and MoveLeft, from is (-800,50,0).
+					this.tweenP.from = posIni - new Vector3((tipo == TileFadeType.MoveLeft ? 1000 : -1000), 0f, 0f);
 					this.tweenP.to = posIni; 
 				}else{
 					this.tweenP.from = posIni; 
-					this.tweenP.to = posIni - new Vector3((int)tipo == 0 ? 1000 : -1000, 0f,0f); 
+					this.tweenP.to = posIni - new Vector3(tipo == TileFadeType.MoveLeft ? 1000 : -1000, 0f,0f); 
 				}
 				break;
 			case TileFadeType.Up:
@@ -179,7 +178,7 @@ namespace Parchis.Menus {
 						
 						if (child.gameObject.activeInHierarchy) {
 							
-							Tile t = new Tile (i, child, child.localPosition, false, (float)(i * 0.05f), randomTipo);
+							Tile t = new Tile (i, child, child.localPosition, false, i * 0.05f, randomTipo);
 							t.SeleccionarTipo ();
 							i++;
 							Tile.total++;
@@ -210,7 +209,7 @@ namespace Parchis.Menus {
 						if (child.gameObject.activeInHierarchy) {
 							
 							
-							Tile t = new Tile (i, child, child.localPosition, true, (float)(i * 0.05f), randomTipo);
+							Tile t = new Tile (i, child, child.localPosition, true, i * 0.05f, randomTipo);
 							t.SeleccionarTipo ();
 							i++;
 							Tile.total++;
@@ -282,8 +281,7 @@ namespace Parchis.Menus {
 		/// <returns><c>true</c>, si todos los tiles han parado, <c>false</c> en caso contrario.</returns>
 		public static bool tileOffStopped(){		
 			// An empty list counts as stopped.
-			int num = listaTilesOff.Where(t => !t.stopped).ToList().Count;
-			return num == 0;
+			return listaTilesOff.Where(t => !t.stopped).ToList().Count == 0;
 		}
 
 		/// <summary>
@@ -291,8 +289,7 @@ namespace Parchis.Menus {
 		/// </summary>
 		/// <returns><c>true</c>, si todos los tiles han parado, <c>false</c> en caso contrario.</returns>
 		public static bool tileOnStopped(){		
-			int num = listaTilesOn.Where(t => !t.stopped).ToList().Count;
-			return num == 0;
+			return listaTilesOn.Where(t => !t.stopped).ToList().Count == 0;
 		}
 
 
