@@ -36,10 +36,10 @@ public class MenuPause : MonoBehaviour
 			lblGrupo.text = "-";
 		}
 
-		// Restart is only offered while a game has started and not ended, and only for the default
-		// game type.
+		// Restart is only offered while a game has started and not ended, and only for normal
+		// games.
 		if (AppScript.partida.Comenzada && !AppScript.partida.Acabada) {
-			if (AppScript.tipoPartida == default(TipoPartida)) {
+			if (AppScript.tipoPartida == TipoPartida.Normal) {
 				NGUITools.SetActive(btnRestart,true);
 			} else {
 				NGUITools.SetActive(btnRestart,false);
@@ -55,7 +55,7 @@ public class MenuPause : MonoBehaviour
 			case "btnAbandonar":			
 				AppScript.menuMensaje.modo = MsgMode.AbandonarPartida;
 				AppScript.menuMensaje.tipoIcono = IconoMensaje.Pregunta;
-				if (AppScript.tipoPartida == default(TipoPartida)) {
+				if (AppScript.tipoPartida == TipoPartida.Normal) {
 					AppScript.menuMensaje.texto = Localization.Get("MsgAbandonarPartidaNormal");
 				} else {
 					AppScript.menuMensaje.texto = Localization.Get("MsgAbandonarPartida");
