@@ -22,8 +22,8 @@ public class CuentaAtras : MonoBehaviour {
 			// Inside FixedUpdate, Time.deltaTime gives the fixed step.
 			timeLeft -= Time.deltaTime;
 			// Floor makes 25.98 read as 25, so the first number shown is 25.
-			int segundosPasados = (int)Mathf.Floor (timeLeft);
-			ComprobarContador(segundosPasados);
+			int segundosRestantes = (int)Mathf.Floor (timeLeft);
+			ComprobarContador(segundosRestantes);
 		}
 	}
 

@@ -338,7 +338,7 @@ public class MenuStats : MonoBehaviour {
 			if(div==0)div = 1;
 			// Labels rounds 0 to Ronda-1, spaced as the line's points. Ronda 7 gives 75, so the
 			// label for round 6 sits at 450.
-			float elSpeed = (float)graficaWidth/Math.Max(1, AppScript.partida.Ronda-1);
+			float incX = (float)graficaWidth/Math.Max(1, AppScript.partida.Ronda-1);
 			for(int c = 0; c< AppScript.partida.Ronda;c++){
 				if(c%div==0){
 					GameObject goItem = NGUITools.AddChild (pnlStatsGraficaLabels, labelPrefab);
@@ -346,7 +346,7 @@ public class MenuStats : MonoBehaviour {
 					item.text = c+"";
 					item.width = 50;item.height = 18;item.depth = 50;
 					
-					float xPos = elSpeed * c;
+					float xPos = incX * c;
 					
 					// Offsets from the panel centre so x runs from -225 to 225 along the bottom
 					// edge at -200, added to the prefab's own position.
