@@ -200,7 +200,6 @@ public class MenuOnLineSearch : MonoBehaviour
 	int SlotsOcupados(string players) 
 	{
 		int retorno = 0;
-		int dispo = 0;
 		
 		string[] datos = players.Split(new char[] {';'});
 		foreach (string ti in datos) {
@@ -208,7 +207,6 @@ public class MenuOnLineSearch : MonoBehaviour
 			if (t == TipoPlayer.Bot) {
 				retorno++;
 			}
-			dispo++;
 		}
 		
 		return retorno;
@@ -322,23 +320,23 @@ public class MenuOnLineSearch : MonoBehaviour
 		lblRoomName.text = r.name;
 
 		if (r.customProperties.ContainsKey("d") && r.customProperties.ContainsKey("g")) {
-			string strs = r.customProperties["d"].ToString();
-			string por = r.customProperties["g"].ToString();
-			string[] parse = por.Split(new char[] {';'});
-			string[] parse2 = strs.Split(new char[] {';'});
+			string tipos = r.customProperties["d"].ToString();
+			string progresos = r.customProperties["g"].ToString();
+			string[] porcentajes = progresos.Split(new char[] {';'});
+			string[] tiposPlayer = tipos.Split(new char[] {';'});
 
 			// "g" holds six ';'-separated percentages and "d" six player types; type "2" shows
 			// closed, "4" available, anything else not available. The "d" list must have at least
 			// six entries.
-			if (parse.Length == 6) {
+			if (porcentajes.Length == 6) {
 				for (int i=0;i<6;i++) {
 					UILabel lbl = GameObject.Find("txtOLPlayerPorc" + (i+1).ToString()).GetComponent<UILabel>();
-					if (parse2[i]=="2") {
+					if (tiposPlayer[i]=="2") {
 						lbl.text = Localization.Get("Cerrado");
-					} else if (parse2[i]=="4") {
-						lbl.text = Localization.Get("Disponible") + " (" + parse[i] + "%)";
+					} else if (tiposPlayer[i]=="4") {
+						lbl.text = Localization.Get("Disponible") + " (" + porcentajes[i] + "%)";
 					} else {
-						lbl.text = Localization.Get("NoDisponible") + " (" + parse[i] + "%)";
+						lbl.text = Localization.Get("NoDisponible") + " (" + porcentajes[i] + "%)";
 					}
 				}
 			}
