@@ -83,7 +83,7 @@ public static class Sonido
 	{
 		if(AppScript.opciones.FxSounds && AppScript.audio!=null)
 		{
-			AudioSource audio = AppScript.audio.AddComponent<AudioSource>() as AudioSource;
+			AudioSource audio = AppScript.audio.AddComponent<AudioSource>();
 		if (otroDado) {
 				
 				int ranNum = 1;
@@ -155,7 +155,7 @@ public static class Sonido
 	{
 		if(AppScript.opciones.FxSounds && AppScript.audio!=null)
 		{
-			AudioSource audio = AppScript.audio.AddComponent<AudioSource>() as AudioSource;
+			AudioSource audio = AppScript.audio.AddComponent<AudioSource>();
 			// An enum value with no case plays fxAdd.
 			AudioClip fx = fxAdd;
 				switch (tipo) {
