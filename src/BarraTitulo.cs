@@ -11,7 +11,7 @@ public class BarraTitulo : MonoBehaviour
     UITexture backgroundTex;
     public UILabel lblTitulo;
     TipoMenu tipoAnterior;
-    Texture t;
+    Texture fondo;
 
 
 
@@ -30,7 +30,7 @@ public class BarraTitulo : MonoBehaviour
             background = GameObject.Find("Background").GetComponent<UISprite>();
             backgroundTex = GameObject.Find("BackgroundTex").GetComponent<UITexture>();
             lblTitulo = GameObject.Find("lblTitle").GetComponent<UILabel>();
-            t = Resources.Load("Fondos/Fondo1") as Texture;
+            fondo = Resources.Load("Fondos/Fondo1") as Texture;
             tipoAnterior = TipoMenu.Menu;
         }
     }
@@ -51,7 +51,7 @@ public class BarraTitulo : MonoBehaviour
                 NGUITools.SetActive(backgroundTex.gameObject, true);
                 NGUITools.SetActive(barra, false);
                 // Splash always shows the splash texture, whatever the quality setting.
-                // The splash art does not replace t, the default background loaded once.
+                // The splash art does not replace fondo, the default background loaded once.
                 backgroundTex.mainTexture = Resources.Load("Fondos/Splash") as Texture;
                 break;
             case UIMode.Game:
@@ -81,7 +81,7 @@ public class BarraTitulo : MonoBehaviour
                     else
                     {
                         NGUITools.SetActive(backgroundTex.gameObject, true);
-                        backgroundTex.mainTexture = t;
+                        backgroundTex.mainTexture = fondo;
                     }
                         
                     NGUITools.SetActive(background.gameObject, true);
@@ -98,7 +98,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
-                    backgroundTex.mainTexture = t;
+                    backgroundTex.mainTexture = fondo;
                 }
                 break;
             // Every other mode shows the bar and sprite background, plus the texture in low
@@ -113,7 +113,7 @@ public class BarraTitulo : MonoBehaviour
                 else
                 {
                     NGUITools.SetActive(backgroundTex.gameObject, true);
-                    backgroundTex.mainTexture = t;
+                    backgroundTex.mainTexture = fondo;
                 }
                 break;
         }

@@ -81,9 +81,9 @@ public class MenuHelp : MonoBehaviour {
     public void EstablecerAyuda()
     {
         // If no texture exists for the page, the previous image stays.
-        Texture tt = Resources.Load("Textures/Ayuda/AyudaImage" + posAyuda.ToString()) as Texture;
-        if (tt != null)
-            imgAyuda.mainTexture = tt;
+        Texture newAyuda = Resources.Load("Textures/Ayuda/AyudaImage" + posAyuda.ToString()) as Texture;
+        if (newAyuda != null)
+            imgAyuda.mainTexture = newAyuda;
         txtAyuda.text = Localization.Get("HelpText" + posAyuda.ToString());
         titleAyuda.text = Localization.Get("HelpTitle" + posAyuda.ToString());
         // Scrolls back to the top so a long page does not open partway down.
