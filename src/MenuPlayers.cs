@@ -250,7 +250,7 @@ public class MenuPlayers : MonoBehaviour {
 	#region métodos
 	/// <summary>
 	/// Cycles a seat's player type, except that seats 5 and 6 (id 4 and 5) are forced to
-	/// TipoPlayer.No on the two-player board.
+	/// TipoPlayer.No on the four-seat board.
 	/// </summary>
 	static void CambiarTipoPlayer(int id)
 	{
@@ -265,7 +265,7 @@ public class MenuPlayers : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Cycles a seat's colour over the first max enum values, four on the two-player board and six
+	/// Cycles a seat's colour over the first max enum values, four on the four-seat board and six
 	/// otherwise.
 	/// </summary>
 	static void CambiarColorPlayer(int id)
@@ -278,8 +278,8 @@ public class MenuPlayers : MonoBehaviour {
 		}else{
 			max = 6;
 		}
-		// With max 6 the value wraps at 5, so values run 0..4 (e.g. 4 -> 0); with max 4 they run
-		// 0..2.
+		// The value wraps once cont reaches max, so with max 6 values run 0..5 (e.g. 5 -> 0); with
+		// max 4 they run 0..3.
 		if (cont+1 >max) cont = 0;
 		
 		AppScript.partida.Players [id].Color = (ColorJuego)cont;		
